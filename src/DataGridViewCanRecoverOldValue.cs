@@ -1,0 +1,54 @@
+using System.Windows.Forms;
+
+namespace BMDS20
+{
+    /// <summary>
+    /// Grid that commits each cell edit as soon as the cell is validated, so the bound value is
+    /// updated before the current cell changes.
+    /// </summary>
+    public class DataGridViewCanRecoverOldValue : DataGridView
+    {
+        public DataGridViewCanRecoverOldValue(ref ToolStripStatusLabel tsLbl)
+        {
+            this.tsLabel = tsLbl;
+        }
+
+        protected override void OnCellValidated(DataGridViewCellEventArgs e)
+        {
+            base.OnCellValidated(e);
+            // Commit after base validation so only a value that passed validation reaches the data
+            // source.
+            this.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
+        }
+
+        private ToolStripStatusLabel tsLabel;
+
+    }
+    public class CnDxRowCnt
+    {
+        public CnDxRowCnt(int x, int r)
+        {
+            nDx = x;
+            nRows = r;
+        }
+        public CnDxRowCnt()
+        {
+        }
+        public int NDx
+        {
+            get { return nDx; }
+            set { nDx = value; }
+        }
+        /// <summary>
+        /// -1 marks an index that has not been set; the parameterless constructor leaves it there.
+        /// </summary>
+        private int nDx = -1;
+
+        public int NRows
+        {
+            get { return nRows; }
+            set { nRows = value; }
+        }
+        private int nRows;
+    }
+}
