@@ -6,8 +6,8 @@ namespace BMDS20
     /// <summary>
     /// Kind of run that is requested.
     /// </summary>
-    public enum eToDo { NotDefined, SingleRun, BatchRun };
-    public enum eLastAct { None, FirstInit, Saved, Executed };
+    public enum eToDo { NotDefined, SingleRun, BatchRun, run, create, view, edit };
+    public enum eLastAct { none, FirstInit, saved, Executed, cancelled, savedChgCol, OKed };
 
     /// <summary>
     /// Settings of one model run: model, data and option files, and the column data map.

@@ -15,13 +15,13 @@ namespace BMDS20
             // The handler is registered before any form is created, so exceptions on the window
             // thread reach it.
             System.Windows.Forms.Application.ThreadException 
-                += new System.Threading.ThreadExceptionEventHandler(BMDS.Unforgiving.unexpectedExceptionMethod);
+                += new System.Threading.ThreadExceptionEventHandler(Unforgiving.unexpectedExceptionMethod);
             int nRetCode = 0;         
             // Any argument selects the batch run. Only the first argument is used, and its result
             // becomes the exit code.
             if (args.Length > 0)
             {
-                nRetCode = BMDS.CMiscellaneous.doConsoleRun(args[0]);
+                nRetCode = CMiscellaneous.doConsoleRun(args[0]);
             }
             else
             {

@@ -10,6 +10,7 @@ namespace BMDS20
     using System.ComponentModel;
 
     using BMDS;
+    using sbsCbo;
 
     /// <summary>
     /// Displays one of the (Options) panels for one of the BMDS model's option form

@@ -13,6 +13,7 @@ using System.Text.RegularExpressions;
 using System.Xml.Schema;
 using System.Xml.Linq;
 using BMDS;
+using static BMDS20.CMiscellaneous;
 
 namespace BMDS20 {
     /// <summary>

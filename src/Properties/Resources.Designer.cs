@@ -208,6 +208,16 @@ namespace BMDS20.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap torbera32 {
+            get {
+                object obj = ResourceManager.GetObject("torbera32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to BMDS LCB Program with GUI.
         /// </summary>
         internal static string sAppName {
