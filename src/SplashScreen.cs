@@ -29,7 +29,7 @@ namespace BMDS20
                 return;
 
             InitializeComponent();
-            animatedImage = new Bitmap(CMiscellaneous.getBMDS_HOME() + @"SysData\IXDEZOSealAni.gif");
+            animatedImage = new Bitmap(System.IO.File.OpenRead(CMiscellaneous.getBMDS_HOME() + @"SysData\IXDEZOSealAni.gif"));
         }
 
         public SplashScreen()
@@ -61,10 +61,12 @@ namespace BMDS20
             {
                 Invalidate();
             }
-            else
+            else if (nFrameCount == nNumberOfFrame)
             {
-                StopAnimate();
-                this.Close();
+                // Frame changes arrive on the animator's thread: the splash is stopped and closed
+                // once, on the window's thread.
+                nFrameCount++;
+                BeginInvoke(new MethodInvoker(delegate { StopAnimate(); this.Close(); }));
             }
         }
 
