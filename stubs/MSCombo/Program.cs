@@ -24,13 +24,17 @@ namespace BMDS20.Stubs
         public bool[] Fixed;
         public double LogLik, Bmd, Bmdl;
 
-        /// <summary>Keeps the background in [0, 1) and, when restricted, the betas non-negative.</summary>
+        /// <summary>
+        /// Reflects a negative background (and, when restricted, negative betas) to its absolute
+        /// value, so the optimizer sees no flat region at the bounds; a background of 1 or more
+        /// gives a log-likelihood of -infinity.
+        /// </summary>
         public double[] Clamp(double[] p)
         {
             double[] q = (double[])p.Clone();
-            q[0] = Math.Min(Math.Max(q[0], 0), 0.999999);
+            q[0] = Math.Abs(q[0]);
             for (int j = 1; j < q.Length; j++)
-                if (Restrict && q[j] < 0) q[j] = 0;
+                if (Restrict) q[j] = Math.Abs(q[j]);
             return q;
         }
 
@@ -65,19 +69,134 @@ namespace BMDS20.Stubs
         {
             return 1 - Math.Exp(-Poly(p, at, Degree, x));
         }
+    }
 
-        /// <summary>The value Poly must reach for the BMR at background g; NaN if none can.</summary>
-        public double PolyTarget(double g)
+    /// <summary>
+    /// Tumors fitted together (one tumor, or all of them for the combined risk): the joint
+    /// parameter vector is the tumors' vectors one after another.
+    /// </summary>
+    internal class TumorSet
+    {
+        public List<Tumor> T;
+        public int[] At;
+        public bool Extra;
+        public double Bmr, Conf, MaxLl;
+        public double[] Best;
+        public bool[] Fixed;
+
+        /// <summary>Joins the tumors' fits; the tumors are independent, so this is the joint maximum.</summary>
+        public TumorSet(List<Tumor> tumors, bool extra)
         {
-            double er = Extra ? Bmr : Bmr / (1 - g);
-            return er > 0 && er < 1 ? -Math.Log(1 - er) : double.NaN;
+            T = tumors; Extra = extra; Bmr = tumors[0].Bmr; Conf = tumors[0].Conf;
+            At = new int[T.Count];
+            int n = 0;
+            for (int t = 0; t < T.Count; t++) { At[t] = n; n += T[t].Degree + 1; }
+            Best = new double[n]; Fixed = new bool[n];
+            for (int t = 0; t < T.Count; t++)
+            {
+                Array.Copy(T[t].Fit, 0, Best, At[t], T[t].Degree + 1);
+                Array.Copy(T[t].Fixed, 0, Fixed, At[t], T[t].Degree + 1);
+                MaxLl += T[t].LogLik;
+            }
         }
 
-        /// <summary>Index of the first beta that is estimated (0 if all are specified).</summary>
-        public int FirstFreeBeta()
+        /// <summary>Copy of p with every tumor's slice kept in range.</summary>
+        public double[] Clamp(double[] p)
         {
-            for (int j = 1; j <= Degree; j++) if (!Fixed[j]) return j;
-            return 0;
+            double[] q = (double[])p.Clone();
+            for (int t = 0; t < T.Count; t++)
+            {
+                double[] s = new double[T[t].Degree + 1];
+                Array.Copy(p, At[t], s, 0, s.Length);
+                Array.Copy(T[t].Clamp(s), 0, q, At[t], s.Length);
+            }
+            return q;
+        }
+
+        public double LogLik(double[] p)
+        {
+            double[] q = Clamp(p);
+            double s = 0;
+            for (int t = 0; t < T.Count; t++) s += T[t].LogLikAt(q, At[t]);
+            return s;
+        }
+
+        /// <summary>Summed extra risk at scaled dose x, or the added risk of a single tumor.</summary>
+        public double Risk(double[] p, double x)
+        {
+            double s = 0;
+            for (int t = 0; t < T.Count; t++) s += T[t].ExtraRisk(p, At[t], x);
+            return Extra ? s : (1 - p[0]) * s;
+        }
+
+        /// <summary>Smallest scaled dose where f reaches target (f increasing); NaN if none up to 1e6.</summary>
+        public static double Solve(Func<double, double> f, double target)
+        {
+            double lo = 0, hi = 1;
+            while (f(hi) < target) { lo = hi; hi *= 2; if (hi > 1e6) return double.NaN; }
+            for (int i = 0; i < 200 && hi - lo > 1e-12 * hi; i++)
+            {
+                double mid = 0.5 * (lo + hi);
+                if (f(mid) < target) lo = mid; else hi = mid;
+            }
+            return 0.5 * (lo + hi);
+        }
+
+        public double Bmd()
+        {
+            return Solve(x => Risk(Best, x), Bmr);
+        }
+
+        /// <summary>
+        /// Profile-likelihood lower bound of the BMD. At each dose d the free betas of the fit are
+        /// scaled to meet the BMR at d (a feasible start), the largest beta term is solved from the
+        /// constraint, and the others are re-maximized.
+        /// </summary>
+        public double Bmdl(double bmd)
+        {
+            List<int> free = new List<int>();
+            for (int t = 0; t < T.Count; t++)
+                for (int j = 1; j <= T[t].Degree; j++) if (!Fixed[At[t] + j]) free.Add(At[t] + j);
+            if (free.Count == 0) return bmd;
+            Func<double, double> profile = d =>
+            {
+                Func<double, double[]> scaled = lam =>
+                {
+                    double[] q = (double[])Best.Clone();
+                    foreach (int i in free) q[i] *= lam;
+                    return q;
+                };
+                double lam1 = Math.Exp(Solve(u => Risk(scaled(Math.Exp(u - 40)), d), Bmr) - 40);
+                double[] start = scaled(double.IsNaN(lam1) ? 1 : lam1);
+                int dep = -1, tDep = 0;
+                double big = -1;
+                for (int t = 0; t < T.Count; t++)
+                    for (int j = 1; j <= T[t].Degree; j++)
+                        if (free.Contains(At[t] + j) && start[At[t] + j] * Math.Pow(d, j) > big)
+                        { dep = At[t] + j; tDep = t; big = start[dep] * Math.Pow(d, j); }
+                Tumor td = T[tDep];
+                int at = At[tDep];
+                Func<double[], double[]> constrain = p =>
+                {
+                    double[] q = Clamp(p);
+                    double rest = 0;
+                    for (int t = 0; t < T.Count; t++) if (t != tDep) rest += T[t].ExtraRisk(q, At[t], d);
+                    double need = Extra ? Bmr - rest : Bmr / (1 - q[0]);
+                    if (need <= 0 || need >= 1) return null;
+                    q[dep] = 0;
+                    double b = (-Math.Log(1 - need) - Tumor.Poly(q, at, td.Degree, d)) / Math.Pow(d, dep - at);
+                    if (td.Restrict && b < 0) return null;
+                    q[dep] = b;
+                    return q;
+                };
+                bool[] fix = (bool[])Fixed.Clone();
+                fix[dep] = true;
+                double ll;
+                Mle.Maximize(p => { double[] r = constrain(p); return r == null ? double.NegativeInfinity : LogLik(r); },
+                    start, fix, out ll, null, 6000);
+                return ll;
+            };
+            return Mle.ProfileLowerBound(profile, bmd, MaxLl, Conf);
         }
     }
 
@@ -167,71 +286,15 @@ namespace BMDS20.Stubs
             sb.AppendLine(" P[response] = background + (1-background)*[1-EXP(-beta1*dose^1-beta2*dose^2-...)]");
             sb.AppendLine();
 
-            int nPar = 0;
-            List<int> offsets = new List<int>();
             for (int t = 0; t < nTumors; t++)
             {
-                Tumor tu = tumors[t];
-                FitTumor(tu, maxDose);
-                offsets.Add(nPar);
-                nPar += tu.Degree + 1;
-                Report(sb, tu, t + 1, maxDose);
+                FitTumor(tumors[t], maxDose);
+                Report(sb, tumors[t], t + 1, maxDose);
             }
 
-            // Combined fit: the tumors are independent, so the joint maximum is the tumors' maxima.
-            double[] all = new double[nPar];
-            bool[] allFixed = new bool[nPar];
-            double llAll = 0;
-            for (int t = 0; t < nTumors; t++)
-            {
-                Array.Copy(tumors[t].Fit, 0, all, offsets[t], tumors[t].Degree + 1);
-                Array.Copy(tumors[t].Fixed, 0, allFixed, offsets[t], tumors[t].Degree + 1);
-                llAll += tumors[t].LogLik;
-            }
-            Func<double[], double> llComb = p =>
-            {
-                double s = 0;
-                for (int t = 0; t < nTumors; t++) s += tumors[t].LogLikAt(Clamp(tumors[t], p, offsets[t]), offsets[t]);
-                return s;
-            };
-            Func<double[], double, double> erComb = (p, x) =>
-            {
-                double s = 0;
-                for (int t = 0; t < nTumors; t++) s += tumors[t].ExtraRisk(p, offsets[t], x);
-                return s;
-            };
-            double bmr = tumors[0].Bmr, conf = tumors[0].Conf;
-            double bmd = Solve(x => erComb(all, x), bmr), bmdl = double.NaN;
-            if (!double.IsNaN(bmd))
-            {
-                // The profile solves one free beta of the tumor with the largest extra risk at the BMD.
-                int tStar = -1, dep = 0;
-                for (int t = 0; t < nTumors; t++)
-                    if (tumors[t].FirstFreeBeta() > 0 &&
-                        (tStar < 0 || tumors[t].ExtraRisk(all, offsets[t], bmd) > tumors[tStar].ExtraRisk(all, offsets[tStar], bmd)))
-                        tStar = t;
-                if (tStar < 0) bmdl = bmd;
-                else
-                {
-                    Tumor ts = tumors[tStar];
-                    int at = offsets[tStar];
-                    dep = at + ts.FirstFreeBeta();
-                    bmdl = Mle.BmdLower(llComb, all, allFixed, llAll, dep, (p, x) =>
-                    {
-                        double[] q = (double[])p.Clone();
-                        for (int t = 0; t < nTumors; t++) Array.Copy(Clamp(tumors[t], p, offsets[t]), offsets[t], q, offsets[t], tumors[t].Degree + 1);
-                        double rest = 0;
-                        for (int t = 0; t < nTumors; t++) if (t != tStar) rest += tumors[t].ExtraRisk(q, offsets[t], x);
-                        double need = bmr - rest;
-                        if (need <= 0 || need >= 1) return null;
-                        q[dep] = 0;
-                        double b = (-Math.Log(1 - need) - Tumor.Poly(q, at, ts.Degree, x)) / Math.Pow(x, dep - at);
-                        if (ts.Restrict && b < 0) return null;
-                        q[dep] = b;
-                        return q;
-                    }, bmd, conf);
-                }
-            }
+            TumorSet comb = new TumorSet(tumors, true);
+            double bmr = comb.Bmr, conf = comb.Conf, llAll = comb.MaxLl;
+            double bmd = comb.Bmd(), bmdl = double.IsNaN(bmd) ? double.NaN : comb.Bmdl(bmd);
             sb.AppendLine(" ====================================================================");
             sb.AppendLine(" Combined tumors: extra risk = sum of the tumors' fitted extra risks");
             sb.AppendLine(" ====================================================================");
@@ -242,29 +305,6 @@ namespace BMDS20.Stubs
             sb.AppendLine(" Combined BMD = " + Num(bmd * maxDose));
             sb.AppendLine(" Combined BMDL = " + Num(bmdl * maxDose));
             return sb.ToString();
-        }
-
-        /// <summary>Clamped copy of p with tumor tu's slice (at index at) kept in range.</summary>
-        private static double[] Clamp(Tumor tu, double[] p, int at)
-        {
-            double[] q = (double[])p.Clone();
-            double[] s = new double[tu.Degree + 1];
-            Array.Copy(p, at, s, 0, s.Length);
-            Array.Copy(tu.Clamp(s), 0, q, at, s.Length);
-            return q;
-        }
-
-        /// <summary>Smallest scaled dose where f reaches target (f increasing); NaN if none up to 1e6.</summary>
-        private static double Solve(Func<double, double> f, double target)
-        {
-            double lo = 0, hi = 1;
-            while (f(hi) < target) { lo = hi; hi *= 2; if (hi > 1e6) return double.NaN; }
-            for (int i = 0; i < 200 && hi - lo > 1e-12 * hi; i++)
-            {
-                double mid = 0.5 * (lo + hi);
-                if (f(mid) < target) lo = mid; else hi = mid;
-            }
-            return 0.5 * (lo + hi);
         }
 
         /// <summary>Fits one tumor (scaled doses), then its BMD and profile-likelihood BMDL.</summary>
@@ -284,24 +324,12 @@ namespace BMDS20.Stubs
             Func<double[], double> ll = p => tu.LogLikAt(tu.Clamp(p), 0);
             double max;
             tu.Fit = tu.Clamp(Mle.Maximize(ll, tu.Start, tu.Fixed, out max));
+            for (int j = 0; j < k; j++)
+                if ((j == 0 || tu.Restrict) && !tu.Fixed[j] && tu.Fit[j] < 1e-9) tu.Fit[j] = 0;   // at the bound
             tu.LogLik = max;
-            double g = tu.Fit[0];
-            tu.Bmd = Solve(x => (tu.Extra ? 1 : 1 - g) * tu.ExtraRisk(tu.Fit, 0, x), tu.Bmr);
-            tu.Bmdl = double.NaN;
-            int dep = tu.FirstFreeBeta();
-            if (double.IsNaN(tu.Bmd)) return;
-            if (dep == 0) { tu.Bmdl = tu.Bmd; return; }
-            tu.Bmdl = Mle.BmdLower(ll, tu.Fit, tu.Fixed, max, dep, (p, x) =>
-            {
-                double[] q = tu.Clamp(p);
-                double target = tu.PolyTarget(q[0]);
-                if (double.IsNaN(target)) return null;
-                q[dep] = 0;
-                double b = (target - Tumor.Poly(q, 0, tu.Degree, x)) / Math.Pow(x, dep);
-                if (tu.Restrict && b < 0) return null;
-                q[dep] = b;
-                return q;
-            }, tu.Bmd, tu.Conf);
+            TumorSet one = new TumorSet(new List<Tumor> { tu }, tu.Extra);
+            tu.Bmd = one.Bmd();
+            tu.Bmdl = double.IsNaN(tu.Bmd) ? double.NaN : one.Bmdl(tu.Bmd);
         }
 
         private static double Min(double[] v) { double m = v[0]; foreach (double d in v) m = Math.Min(m, d); return m; }
