@@ -3075,7 +3075,7 @@ namespace BMDS20
                         
                         if (oDModel == null)
                         {
-                            errLog.LogMsg(String.Format("{0} could not be processed.", dr["Name"].ToString()));
+                            errLog.LogMsg(String.Format("{0} could not be processed.", dr["datFullCol"].ToString()));
                             nError = nError + 1;
                             goto Exit_Here;
                         }

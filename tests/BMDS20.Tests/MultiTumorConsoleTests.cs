@@ -1,0 +1,111 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Xml;
+using Xunit;
+
+namespace BMDS20.Tests
+{
+    /// <summary>
+    /// The console run of a multi-tumor (.tum) file, with the MS_Combo stand-in. Console runs share
+    /// the static error count, so they run in one collection.
+    /// </summary>
+    [Collection("Console run")]
+    public class MultiTumorConsoleTests
+    {
+        private static readonly string Dir;
+
+        /// <summary>
+        /// xunit's test domain has no separator at the end of its base folder, which
+        /// CMiscellaneous.getBMDS_HOME expects (the program's own domain has one). Mono keeps the
+        /// domain's setup in SetupInformationNoCopy.
+        /// </summary>
+        static MultiTumorConsoleTests()
+        {
+            PropertyInfo pi = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance);
+            AppDomainSetup setup = pi == null ? null : (AppDomainSetup)pi.GetValue(AppDomain.CurrentDomain);
+            if (setup != null && !setup.ApplicationBase.EndsWith("/"))
+            { setup.ApplicationBase += "/"; }
+            Dir = Path.Combine(CMiscellaneous.getBMDS_HOME(), "Data", "MultiTumorTest");
+        }
+
+        /// <summary>Writes a .dax file of dose, N and incidence rows.</summary>
+        private static string WriteDax(string name, params int[] rows)
+        {
+            string s = "<BMDSdata>";
+            for (int i = 0; i < rows.Length; i += 3)
+                s += string.Format("<Datarows><Dose>{0}</Dose><N>{1}</N><Inc>{2}</Inc></Datarows>", rows[i], rows[i + 1], rows[i + 2]);
+            string path = Path.Combine(Dir, name);
+            File.WriteAllText(path, s + "</BMDSdata>");
+            return path;
+        }
+
+        /// <summary>Writes an option file from SysData\Setting.xml with the columns and the degree set.</summary>
+        private static string WriteOpt(string name, int degree)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(CMiscellaneous.getBMDS_HOME(), "SysData", "Setting.xml"));
+            doc.SelectSingleNode("//DOSE").InnerText = "Dose";
+            doc.SelectSingleNode("//NSUB").InnerText = "N";
+            doc.SelectSingleNode("//INCD").InnerText = "Inc";
+            doc.SelectSingleNode("//DEGP").InnerText = degree.ToString();
+            string path = Path.Combine(Dir, name);
+            doc.Save(path);
+            return path;
+        }
+
+        /// <summary>Writes a .tum file whose rows are (data, option) path pairs.</summary>
+        private static string WriteTum(string name, string outFile, params string[] files)
+        {
+            string s = string.Format("<BMDSTumorSession OutFile=\"{0}\">", outFile);
+            for (int i = 0; i < files.Length; i += 2)
+                s += string.Format("<BMDSTumorModel Id=\"{0}\"><runCol>True</runCol><datFullCol>{1}</datFullCol><optFullCol>{2}</optFullCol></BMDSTumorModel>",
+                    i / 2 + 1, files[i], files[i + 1]);
+            string path = Path.Combine(Dir, name);
+            File.WriteAllText(path, s + "</BMDSTumorSession>");
+            return path;
+        }
+
+        private static double Value(string text, string label)
+        {
+            return double.Parse(Regex.Match(text, "(?m)^ " + Regex.Escape(label) + " = (\\S+)").Groups[1].Value, CultureInfo.InvariantCulture);
+        }
+
+        [Fact]
+        public void TwoTumorsRunAndTheCombinedBmdIsBelowEachTumorsBmd()
+        {
+            Directory.CreateDirectory(Dir);
+            string outFile = Path.Combine(Dir, "two.out");
+            if (File.Exists(outFile)) File.Delete(outFile);
+            string tum = WriteTum("two.tum", outFile,
+                WriteDax("t1.dax", 0, 50, 1, 50, 50, 5, 100, 50, 12, 200, 50, 25), WriteOpt("deg2.opt", 2),
+                WriteDax("t2.dax", 0, 50, 0, 50, 50, 2, 100, 50, 6, 200, 50, 9), WriteOpt("deg1.opt", 1));
+
+            Assert.Equal(0, CMiscellaneous.doConsoleRun(tum));
+
+            string text = File.ReadAllText(outFile);
+            MatchCollection bmds = Regex.Matches(text, "(?m)^ BMD = (\\S+)");
+            Assert.Equal(2, bmds.Count);
+            double combined = Value(text, "Combined BMD"), lower = Value(text, "Combined BMDL");
+            foreach (Match m in bmds)
+                Assert.True(combined < double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture));
+            Assert.InRange(lower, combined * 0.2, combined);
+        }
+
+        [Fact]
+        public void ARowWithAMissingDataFileIsLoggedAndCounted()
+        {
+            Directory.CreateDirectory(Dir);
+            string missing = Path.Combine(Dir, "nothere.dax");
+            string tum = WriteTum("missing.tum", Path.Combine(Dir, "missing.out"),
+                WriteDax("t1.dax", 0, 50, 1, 50, 50, 5, 100, 50, 12, 200, 50, 25), WriteOpt("deg2.opt", 2),
+                missing, WriteOpt("deg1.opt", 1));
+
+            Assert.Equal(1, CMiscellaneous.doConsoleRun(tum));
+            Assert.Contains(missing + " could not be processed.",
+                File.ReadAllText(Path.Combine(CMiscellaneous.getBMDS_HOME(), "problem.log")));
+        }
+    }
+}
