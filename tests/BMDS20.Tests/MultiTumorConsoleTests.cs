@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Xunit;
@@ -17,18 +16,9 @@ namespace BMDS20.Tests
     {
         private static readonly string Dir;
 
-        /// <summary>
-        /// xunit's test domain has no separator at the end of its base folder, which
-        /// CMiscellaneous.getBMDS_HOME expects (the program's own domain has one). Mono keeps the
-        /// domain's setup in SetupInformationNoCopy.
-        /// </summary>
         static MultiTumorConsoleTests()
         {
-            PropertyInfo pi = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance);
-            AppDomainSetup setup = pi == null ? null : (AppDomainSetup)pi.GetValue(AppDomain.CurrentDomain);
-            if (setup != null && !setup.ApplicationBase.EndsWith("/"))
-            { setup.ApplicationBase += "/"; }
-            Dir = Path.Combine(CMiscellaneous.getBMDS_HOME(), "Data", "MultiTumorTest");
+            Dir = Home.Folder("MultiTumorTest");
         }
 
         /// <summary>Writes a .dax file of dose, N and incidence rows.</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using Xunit;
 
 namespace BMDS20.Tests
@@ -10,24 +9,10 @@ namespace BMDS20.Tests
     /// <summary>The ten Berge (d) file from CTenBerge.DoDFile, run through the ten Berge engine stand-in.</summary>
     public class TenBergeEngineTests
     {
-        /// <summary>
-        /// xunit's test domain has no separator at the end of its base folder, which
-        /// CMiscellaneous.getBMDS_HOME expects (the program's own domain has one). Mono keeps the
-        /// domain's setup in SetupInformationNoCopy.
-        /// </summary>
-        static TenBergeEngineTests()
-        {
-            PropertyInfo pi = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance);
-            AppDomainSetup setup = pi == null ? null : (AppDomainSetup)pi.GetValue(AppDomain.CurrentDomain);
-            if (setup != null && !setup.ApplicationBase.EndsWith("/"))
-            { setup.ApplicationBase += "/"; }
-        }
-
         [Fact]
         public void EngineWritesBLinesInTheColumnsTheExcelPlotReads()
         {
-            string dir = Path.Combine(CMiscellaneous.getBMDS_HOME(), "Data", "TenBergeTest");
-            Directory.CreateDirectory(dir);
+            string dir = Home.Folder("TenBergeTest");
             CTenBerge tb = new CTenBerge();
             tb.optionVars["VAR1"].Value = "Conc";
             tb.optionVars["VAR2"].Value = "Time";
