@@ -240,7 +240,9 @@ namespace BMDS20 {
                             if (mRem.readOption(Row[1].ToString(), Row[10].ToString(), Row[9].ToString()) > 0) {
                                 Row[5] = mRem.getLastValidNameValue("Value");
                             }
+                        bPasting = true;
                         ssnDGridViewRows.Add(Row);
+                        bPasting = false;
                     }
                     r.Close();
                     saveButton.Enabled = true;
@@ -1515,7 +1517,9 @@ namespace BMDS20 {
         private void insertRowToolStripMenuItem_Click(object sender, EventArgs e) {
             if (mrClickedCell != null) {
                 Object[] Row = newRun(mrClickedCell.RowIndex);
+                bPasting = true;
                 ssnDGridView.Rows.Insert(mrClickedCell.RowIndex, Row);
+                bPasting = false;
                 ssnDGridView.Refresh();
                 StringBuilder sb = new StringBuilder("");
                 // pCell is the row just above the current cell, and renumbering starts there. When
@@ -1597,7 +1601,9 @@ namespace BMDS20 {
             int nCurrRecCount = ssnDGridView.RowCount;
             for (int i = 0; i < nRec; i++) {
                 Object[] Row = newRun(i);
+                bPasting = true;
                 ssnRows.Add(Row);
+                bPasting = false;
             }
             StringBuilder sb = new StringBuilder("");
             for (int r = nCurrRecCount; r < nCurrRecCount + nRec; r++) {
@@ -1656,7 +1662,9 @@ namespace BMDS20 {
             }
             for (int i = 0; i < n; i++) {
                 Object[] Row = newRun(i);
+                bPasting = true;
                 ssnRows.Add(Row);
+                bPasting = false;
             }
             for (int r = nCurrRecCount; r < nCurrRecCount + n + x; j++, r++) {
                 sbNumber.Remove(0, sbNumber.Length);
@@ -1697,6 +1705,8 @@ namespace BMDS20 {
         #region key event settings
         private bool bShiftKeyPressed = false;
         private int oldRowIndex;
+        // Also set while rows are added: Mono raises CellValueChanged for the values of a new row,
+        // .NET does not.
         private bool bPasting = false;
 
         private void onKeyUp(object sender, KeyEventArgs e) {
@@ -2077,7 +2087,6 @@ namespace BMDS20 {
             this.ssnDGridView.CurrentCellChanged += new System.EventHandler(this.dataGridView1_CurrentCellChanged);
             this.ssnDGridView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ssnDGridView_KeyDown);
 
-            this.ssnDGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             this.ssnDGridView.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnKeystrokeOrF2;
             // 
             // groupCol
@@ -2086,7 +2095,7 @@ namespace BMDS20 {
             this.groupCol.MinimumWidth = 180;
             this.groupCol.Name = "groupCol";
             this.groupCol.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.groupCol.Width = 150;
+            this.groupCol.Width = 180;
             this.groupCol.Visible = true;
             this.groupCol.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
             // 
@@ -2177,6 +2186,8 @@ namespace BMDS20 {
             this.setFullPathCol.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.setFullPathCol.Visible = false;
             this.setFullPathCol.Width = 5;
+            // Set once every column is NotSortable: Mono checks the sort modes at once, not at EndInit.
+            this.ssnDGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
         ((System.ComponentModel.ISupportInitialize)(this.ssnDGridView)).EndInit();
         }
 
