@@ -1284,7 +1284,11 @@ namespace BMDS20
             for (n = 0; n < nRec; n++)
             {
                 oa = newRun(n);
-                dRows.Add(oa);
+                // The row's cells get their values before the row is added: Mono raises CellValueChanged
+                // for the values of a row added with them, .NET does not.
+                DataGridViewRow oRow = new DataGridViewRow();
+                oRow.CreateCells(dataGridView1, oa);
+                dRows.Add(oRow);
             }
             nRows = dataGridView1.RowCount;
             StringBuilder sb = new StringBuilder("");
@@ -1608,7 +1612,9 @@ namespace BMDS20
                                 break;
                         }
                     }
-                    dRows.Add(oa);
+                    DataGridViewRow oRow = new DataGridViewRow();
+                    oRow.CreateCells(dataGridView1, oa);
+                    dRows.Add(oRow);
                 }
                 xRead.Close();
 
