@@ -240,7 +240,9 @@ namespace BMDS20 {
                             if (mRem.readOption(Row[1].ToString(), Row[10].ToString(), Row[9].ToString()) > 0) {
                                 Row[5] = mRem.getLastValidNameValue("Value");
                             }
+                        bPasting = true; // Mono raises CellValueChanged for each value added
                         ssnDGridViewRows.Add(Row);
+                        bPasting = false;
                     }
                     r.Close();
                     saveButton.Enabled = true;
@@ -1796,10 +1798,10 @@ namespace BMDS20 {
                 DataGridViewColumn aKid = ssnDGridView.Columns[i];
                 // 43 px are held back for the row headers. For example, a 850 px grid leaves 807,
                 // so the first column gets 150 px.
-                aKid.Width = (int)((mafFillWeight[i] / fTotalFillWt) * (ssnDGridView.Width - 43));
+                aKid.Width = Math.Max(aKid.MinimumWidth, (int)((mafFillWeight[i] / fTotalFillWt) * (ssnDGridView.Width - 43)));
                 if (i == ssnDGridView.ColumnCount - 4) {
                     aKid = ssnDGridView.Columns[i + 1];
-                    aKid.Width = ssnDGridView.Width - 43 - nRightBound;
+                    aKid.Width = Math.Max(aKid.MinimumWidth, ssnDGridView.Width - 43 - nRightBound);
                     break;
                 }
                 nRightBound = nRightBound + aKid.Width;
@@ -2077,7 +2079,6 @@ namespace BMDS20 {
             this.ssnDGridView.CurrentCellChanged += new System.EventHandler(this.dataGridView1_CurrentCellChanged);
             this.ssnDGridView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ssnDGridView_KeyDown);
 
-            this.ssnDGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             this.ssnDGridView.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnKeystrokeOrF2;
             // 
             // groupCol
@@ -2086,7 +2087,7 @@ namespace BMDS20 {
             this.groupCol.MinimumWidth = 180;
             this.groupCol.Name = "groupCol";
             this.groupCol.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.groupCol.Width = 150;
+            this.groupCol.Width = 180;
             this.groupCol.Visible = true;
             this.groupCol.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
             // 
@@ -2177,6 +2178,7 @@ namespace BMDS20 {
             this.setFullPathCol.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.setFullPathCol.Visible = false;
             this.setFullPathCol.Width = 5;
+            this.ssnDGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
         ((System.ComponentModel.ISupportInitialize)(this.ssnDGridView)).EndInit();
         }
 
