@@ -1806,10 +1806,10 @@ namespace BMDS20 {
                 DataGridViewColumn aKid = ssnDGridView.Columns[i];
                 // 43 px are held back for the row headers. For example, a 850 px grid leaves 807,
                 // so the first column gets 150 px.
-                aKid.Width = (int)((mafFillWeight[i] / fTotalFillWt) * (ssnDGridView.Width - 43));
+                aKid.Width = Math.Max(aKid.MinimumWidth, (int)((mafFillWeight[i] / fTotalFillWt) * (ssnDGridView.Width - 43)));
                 if (i == ssnDGridView.ColumnCount - 4) {
                     aKid = ssnDGridView.Columns[i + 1];
-                    aKid.Width = ssnDGridView.Width - 43 - nRightBound;
+                    aKid.Width = Math.Max(aKid.MinimumWidth, ssnDGridView.Width - 43 - nRightBound);
                     break;
                 }
                 nRightBound = nRightBound + aKid.Width;
