@@ -19,10 +19,13 @@ namespace BMDS20.Tests
             { setup.ApplicationBase += "/"; }
         }
 
-        /// <summary>A new, empty folder under the home's Data folder.</summary>
+        /// <summary>
+        /// A new, empty folder for a test's files, in the user's folder: CBMDSModel's finalizer
+        /// deletes a run's files whose path contains "tmp", as a clone under /tmp would.
+        /// </summary>
         public static string Folder(string sName)
         {
-            string sDir = Path.Combine(CMiscellaneous.getBMDS_HOME(), "Data", sName);
+            string sDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "BMDS20Tests", sName);
             if (Directory.Exists(sDir)) Directory.Delete(sDir, true);
             Directory.CreateDirectory(sDir);
             return sDir;
