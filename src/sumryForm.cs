@@ -88,8 +88,9 @@ namespace BMDS20
             {
                 CoutParser aParser = lstParsed[nDx];
                 // Rows are lettered like the summary graphs: parser 0 is A, parser 1 is B.
+                string sLetter = Char.ToString((Char)(65 + nDx));
                 int nRow = valuesGridView.Rows.Add();
-                valuesGridView.Rows[nRow].HeaderCell.Value = Char.ToString((Char)(65 + nDx));
+                valuesGridView.Rows[nRow].HeaderCell.Value = sLetter;
                 valuesGridView.Rows[nRow].Cells[0].Value = aParser.sModel;
                 for (int nCol = 1; nCol < valuesGridView.Columns.Count; nCol++)
                     valuesGridView.Rows[nRow].Cells[nCol].Value = aParser.adOutVar[valuesGridView.Columns[nCol].Name].Value;
@@ -97,22 +98,23 @@ namespace BMDS20
                 foreach (string sCode in lstCodes)
                 {
                     if (aParser.adOutVar[sCode].DataType == "Array")
-                        addTable(aParser, aParser.adOutVar[sCode].Desc, adLookUps[aParser.sGroupName], adSheets);
+                        addTable(aParser, sLetter, aParser.adOutVar[sCode].Desc, adLookUps[aParser.sGroupName], adSheets);
                 }
                 // The parser builds this table only for grouped Exponential runs.
-                addTable(aParser, "Exponential AICs", adLookUps[aParser.sGroupName], adSheets);
+                addTable(aParser, sLetter, "Exponential AICs", adLookUps[aParser.sGroupName], adSheets);
             }
             valuesGridView.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
+            tablesGridView.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
             mainForm.miMdiKidCount++;
             return true;
         }
 
         /// <summary>
-        /// Adds the parser's rows of one table at the end of the table's block, starting the block
-        /// (title from ArrayNames.xml and the table's header row) below the others when it is new.
-        /// The blocks below move down.
+        /// Adds the parser's rows of one table, headed by its letter, at the end of the table's
+        /// block, starting the block (title from ArrayNames.xml and the table's header row) below
+        /// the others when it is new. The blocks below move down.
         /// </summary>
-        private void addTable(CoutParser aParser, string sTitle, CSumryLookUp lookUp, Dictionary<string, arrOrientation> adSheets)
+        private void addTable(CoutParser aParser, string sLetter, string sTitle, CSumryLookUp lookUp, Dictionary<string, arrOrientation> adSheets)
         {
             List<List<string>> lstRows = aParser.getArrVars(sTitle);
             if (lstRows == null || lstRows.Count == 0)
@@ -134,6 +136,7 @@ namespace BMDS20
             {
                 aOrient.LastRowXL++;
                 setRow(aOrient.LastRowXL, aOrient.SrcColXL, lstRows[i]);
+                tablesGridView.Rows[aOrient.LastRowXL].HeaderCell.Value = sLetter;
                 tablesGridView.Rows[aOrient.LastRowXL].Cells[0].Value = aParser.sModel;
                 foreach (arrOrientation aBelow in adSheets.Values)
                 {
