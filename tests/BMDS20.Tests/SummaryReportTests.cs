@@ -21,28 +21,10 @@ namespace BMDS20.Tests
             return sFile;
         }
 
-        /// <summary>
-        /// The program reads SysData under its home, which it takes to be the application base with
-        /// a trailing separator; the test host's lacks it, so the run goes in a domain whose base has
-        /// it and hands back what the window shows.
-        /// </summary>
         [Fact]
         public void SummaryShowsTheValuesOfEachModelsOutFile()
         {
-            AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') + Path.DirectorySeparatorChar;
-            AppDomain home = AppDomain.CreateDomain("home", null, setup);
-            string[] asShown;
-            try { home.DoCallBack(showTwoModels); asShown = (string[])home.GetData("shown"); } finally { AppDomain.Unload(home); }
-            // Model and BMD of each row, then model and slope of the two slope rows in the
-            // Parameter Estimates block, one model under the other.
-            Assert.Equal(new[] { "Logistic", "12.3", "Probit", "14.7", "Logistic", "1.1", "Probit", "0.9" }, asShown);
-        }
-
-        static void showTwoModels()
-        {
-            string sDir = Path.Combine(Path.GetTempPath(), "sumryTest");
-            Directory.CreateDirectory(sDir);
+            string sDir = Home.Folder("SummaryTest");
             List<CoutParser> lstParsed = new List<CoutParser>();
             foreach (string[] aRun in new[] { new[] { "Logistic", "12.3", "1.1" }, new[] { "Probit", "14.7", "0.9" } })
             {
@@ -56,8 +38,7 @@ namespace BMDS20.Tests
             List<string> lstShown = new List<string>();
             using (sumryForm sForm = new sumryForm("a.ssn", sDir + "/a.dax"))
             {
-                if (!sForm.InitVariables(lstParsed))
-                    return;
+                Assert.True(sForm.InitVariables(lstParsed));
                 DataGridView values = sForm.valuesGridView, tables = sForm.tablesGridView;
                 foreach (DataGridViewColumn aCol in values.Columns)
                     if (aCol.HeaderText == "BMD")
@@ -67,7 +48,9 @@ namespace BMDS20.Tests
                     if ((string)aRow.Cells[1].Value == "slope")
                         lstShown.AddRange(new[] { (string)aRow.Cells[0].Value, (string)aRow.Cells[2].Value });
             }
-            AppDomain.CurrentDomain.SetData("shown", lstShown.ToArray());
+            // Model and BMD of each row, then model and slope of the two slope rows in the
+            // Parameter Estimates block, one model under the other.
+            Assert.Equal(new[] { "Logistic", "12.3", "Probit", "14.7", "Logistic", "1.1", "Probit", "0.9" }, lstShown);
         }
     }
 }
