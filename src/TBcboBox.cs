@@ -173,7 +173,7 @@ namespace BMDS20
                     {
                         Frm.enDisableControls(false);
                         if (this.Name.EndsWith("MODEL"))
-                            Frm.validateTB(false, "MODEL");
+                            Frm.validateTB(false, "Model");
                     }
                 }
             }
