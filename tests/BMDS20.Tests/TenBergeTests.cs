@@ -1,0 +1,116 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace BMDS20.Tests
+{
+    /// <summary>The ten Berge window (TenBergeFrm), as the data window's Proceed opens it.</summary>
+    public class TenBergeTests
+    {
+        /// <summary>A concentration x time data grid, as the data window holds it.</summary>
+        private static DataGridViewCanRecoverOldValue grid()
+        {
+            ToolStripStatusLabel lbl = new ToolStripStatusLabel();
+            DataGridViewCanRecoverOldValue dgv = new DataGridViewCanRecoverOldValue(ref lbl);
+            foreach (string h in new[] { "Concentration", "Time", "N", "Incidence" }) dgv.Columns.Add(h, h);
+            foreach (string row in new[] { "50 10 20 0", "100 10 20 2", "200 10 20 5", "400 10 20 10", "50 30 20 1", "100 30 20 4",
+                "200 30 20 11", "400 30 20 16", "50 60 20 3", "100 60 20 9", "200 60 20 15", "400 60 20 19" })
+            {
+                dgv.Rows.Add(row.Split(' '));
+            }
+            return dgv;
+        }
+
+        private static TenBergeFrm open(mainForm main)
+        {
+            TenBergeFrm frm = new TenBergeFrm(main, "", grid());
+            Assert.True(frm.InitVariables(false));
+            return frm;
+        }
+
+        /// <summary>The choices made through the window's drop-downs.</summary>
+        private static void choose(TenBergeFrm frm, string sModel)
+        {
+            ((ComboBox)frm.aColCtrl["NSUB"]).SelectedItem = "N";
+            ((ComboBox)frm.aColCtrl["INCD"]).SelectedItem = "Incidence";
+            ((ComboBox)frm.aColCtrl["VAR1"]).SelectedItem = "Concentration";
+            ((ComboBox)frm.aColCtrl["VAR2"]).SelectedItem = "Time";
+            ((ComboBox)frm.Controls.Find("MODEL", true)[0]).SelectedItem = sModel;
+        }
+
+        [Fact]
+        public void IncompleteChoiceShowsTheNotice()
+        {
+            using (mainForm main = new mainForm())
+            using (TenBergeFrm frm = open(main))
+            {
+                Assert.False(frm.aColCtrl["INCD"].Enabled);
+                Assert.False(frm.runTB());
+                Assert.Equal("# of Subject and Incidence should not be empty.", frm.noticeLabel.Text);
+                ((ComboBox)frm.aColCtrl["NSUB"]).SelectedItem = "N";
+                ((ComboBox)frm.aColCtrl["INCD"]).SelectedItem = "Incidence";
+                Assert.True(frm.aColCtrl["VAR1"].Enabled);
+                // The variables' lists leave out the N and Incidence columns.
+                Assert.Equal(new object[] { "", "Concentration", "Time" }, ((ComboBox)frm.aColCtrl["VAR1"]).Items.Cast<object>());
+                ((ComboBox)frm.aColCtrl["VAR1"]).SelectedItem = "Concentration";
+                Assert.False(frm.runTB());
+                Assert.Equal("Explanatory Variable should not be empty.", frm.noticeLabel.Text);
+            }
+        }
+
+        [Fact]
+        public void SavedFileOpensAgain()
+        {
+            string sFile = Path.Combine(Home.Folder("TenBergeFrmSave"), "conctime.xml");
+            using (mainForm main = new mainForm())
+            {
+                using (TenBergeFrm frm = open(main))
+                {
+                    choose(frm, "Logit");
+                    ((CheckBox)frm.Controls.Find("EFFECT2", true)[0]).Checked = false;
+                    Assert.True(frm.saveTB(sFile));
+                    Assert.False(frm.bDataChanged);
+                }
+                using (TenBergeFrm frm = open(main))
+                {
+                    Assert.Equal("", ((ComboBox)frm.aColCtrl["VAR2"]).SelectedItem);
+                    Assert.True(frm.openTB(sFile));
+                    Assert.Equal("Time", ((ComboBox)frm.aColCtrl["VAR2"]).SelectedItem);
+                    Assert.Equal("Incidence", frm.tenBerge.optionVars["INCD"].Value);
+                    Assert.Equal("Logit", ((ComboBox)frm.Controls.Find("MODEL", true)[0]).SelectedItem);
+                    Assert.False(((CheckBox)frm.Controls.Find("EFFECT2", true)[0]).Checked);
+                    Assert.True(frm.aColCtrl["VAR3"].Enabled);
+                }
+            }
+        }
+
+        [Fact]
+        public void RunShowsTheFittedBValues()
+        {
+            string sFile = Path.Combine(Home.Folder("TenBergeFrmRun"), "run.xml");
+            using (mainForm main = new mainForm())
+            using (TenBergeFrm frm = open(main))
+            {
+                choose(frm, "Probit");
+                Assert.True(frm.saveTB(sFile));
+                Assert.True(frm.runTB());
+                Assert.Equal("", frm.noticeLabel.Text);
+                Assert.Equal(Path.Combine(Path.GetDirectoryName(sFile), "tbgrun.out"), frm.tenBerge.OutFile.Replace('\\', '/'));
+
+                // The B lines as the Excel plot reads them: the value in 12 columns after "Bn = ".
+                double[] b = File.ReadAllLines(frm.tenBerge.OutFile).Select(s => s.Trim())
+                    .Where(s => s.Length > 5 && s[0] == 'B' && s.Substring(2, 3) == " = ")
+                    .Select(s => double.Parse(s.Substring(5, 12).Trim(), CultureInfo.InvariantCulture)).ToArray();
+                Assert.Equal(9, b.Length);
+                Assert.True(b[1] > 0 && b[2] > 0);
+                Form shown = main.MdiChildren.Single(f => f is TextIOForm);
+                Assert.Equal(frm.tenBerge.OutFile, shown.Text);
+                Assert.Contains("B1 = ", shown.Controls[0].Text);
+                shown.Dispose();
+            }
+        }
+    }
+}
