@@ -7,9 +7,10 @@ namespace BMDS20.Tests
     /// <summary>
     /// The program's home folder in a test run. xunit's test domain has no separator at the end of
     /// its base folder, which CMiscellaneous.getBMDS_HOME expects (the program's own domain has
-    /// one); Mono keeps the domain's setup in SetupInformationNoCopy.
+    /// one); Mono keeps the domain's setup in SetupInformationNoCopy. Test classes derive from
+    /// it, so that this runs before any of their tests.
     /// </summary>
-    public static class Home
+    public abstract class Home
     {
         static Home()
         {

@@ -12,7 +12,7 @@ namespace BMDS20.Tests
     /// the static error count, so they run in one collection.
     /// </summary>
     [Collection("Console run")]
-    public class MultiTumorConsoleTests
+    public class MultiTumorConsoleTests : Home
     {
         private static readonly string Dir;
 

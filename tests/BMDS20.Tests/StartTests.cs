@@ -4,7 +4,7 @@ using Xunit;
 namespace BMDS20.Tests
 {
     /// <summary>The start: the main window and the child windows it opens.</summary>
-    public class StartTests
+    public class StartTests : Home
     {
         [Fact]
         public void MainWindowHoldsTheItemsItsChildrenUse()

@@ -7,7 +7,7 @@ using Xunit;
 namespace BMDS20.Tests
 {
     /// <summary>The summary report: .out files parsed as a session run does, shown by sumryForm.</summary>
-    public class SummaryReportTests
+    public class SummaryReportTests : Home
     {
         static string writeOut(string sDir, string sModel, string sBmd, string sSlope)
         {

@@ -7,7 +7,7 @@ using Xunit;
 namespace BMDS20.Tests
 {
     /// <summary>The ten Berge (d) file from CTenBerge.DoDFile, run through the ten Berge engine stand-in.</summary>
-    public class TenBergeEngineTests
+    public class TenBergeEngineTests : Home
     {
         [Fact]
         public void EngineWritesBLinesInTheColumnsTheExcelPlotReads()

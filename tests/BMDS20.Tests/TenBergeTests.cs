@@ -8,7 +8,7 @@ using Xunit;
 namespace BMDS20.Tests
 {
     /// <summary>The ten Berge window (TenBergeFrm), as the data window's Proceed opens it.</summary>
-    public class TenBergeTests
+    public class TenBergeTests : Home
     {
         /// <summary>A concentration x time data grid, as the data window holds it.</summary>
         private static DataGridViewCanRecoverOldValue grid()
