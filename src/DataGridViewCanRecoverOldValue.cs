@@ -17,8 +17,9 @@ namespace BMDS20
         {
             base.OnCellValidated(e);
             // Commit after base validation so only a value that passed validation reaches the data
-            // source.
-            this.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
+            // source. Only a dirty cell is committed: Mono validates again inside CommitEdit.
+            if (this.IsCurrentCellDirty)
+                this.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
         }
 
         private ToolStripStatusLabel tsLabel;
