@@ -789,10 +789,10 @@ namespace BMDS20
                 if (!string.IsNullOrEmpty(mDataFile))
                 {
                     sbName.Append("_" + Path.GetFileNameWithoutExtension(mDataFile));
-                    if (mDataFile.LastIndexOf("\\") < 0)
+                    if (mDataFile.LastIndexOfAny(new char[] { '\\', '/' }) < 0)
                         mDataFile = CMiscellaneous.getPath4Type(eFileTypes.daxFile)
                                   + "\\" + mDataFile;
-                    sPath = mDataFile.Substring(0, mDataFile.LastIndexOf("\\")) + "\\";
+                    sPath = mDataFile.Substring(0, mDataFile.LastIndexOfAny(new char[] { '\\', '/' })) + "\\";
                 }
                 else
                     sbName.Append("_Dax");
@@ -824,7 +824,7 @@ namespace BMDS20
                     // If the two directories differ, the .(d) file is renamed after the out file
                     // and placed beside it, for example "C:\Out\exp_a_b.out" gives
                     // "C:\Out\exp_a_b.(d)".
-                    if (mDFilePath.Substring(0, mDataFile.LastIndexOf("\\")) != sbName.ToString())
+                    if (mDFilePath.Substring(0, mDataFile.LastIndexOfAny(new char[] { '\\', '/' })) != sbName.ToString())
                     {
                         if (!sbName.ToString().EndsWith("\\"))
                             sbName.Append("\\");
