@@ -7,9 +7,10 @@ namespace BMDS20.Tests
     /// <summary>
     /// The program's home folder in a test run. xunit's test domain has no separator at the end of
     /// its base folder, which CMiscellaneous.getBMDS_HOME expects (the program's own domain has
-    /// one); Mono keeps the domain's setup in SetupInformationNoCopy.
+    /// one); Mono keeps the domain's setup in SetupInformationNoCopy. Test classes derive from
+    /// it, so that this runs before any of their tests.
     /// </summary>
-    public static class Home
+    public abstract class Home
     {
         static Home()
         {
@@ -19,10 +20,13 @@ namespace BMDS20.Tests
             { setup.ApplicationBase += "/"; }
         }
 
-        /// <summary>A new, empty folder under the home's Data folder.</summary>
+        /// <summary>
+        /// A new, empty folder for a test's files, in the user's folder: CBMDSModel's finalizer
+        /// deletes a run's files whose path contains "tmp", as a clone under /tmp would.
+        /// </summary>
         public static string Folder(string sName)
         {
-            string sDir = Path.Combine(CMiscellaneous.getBMDS_HOME(), "Data", sName);
+            string sDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "BMDS20Tests", sName);
             if (Directory.Exists(sDir)) Directory.Delete(sDir, true);
             Directory.CreateDirectory(sDir);
             return sDir;
