@@ -22,6 +22,8 @@ namespace BMDS20
 
         public mainForm()
         {
+            // Folder settings still "empty" get the folders under the home.
+            CMiscellaneous.setFolderDirs2Default();
             InitializeComponent();
         }
 

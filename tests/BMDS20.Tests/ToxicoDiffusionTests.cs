@@ -11,7 +11,7 @@ namespace BMDS20.Tests
     /// The ToxicoDiffusion run in R: the model writes its R files and RScripting runs Rscript (found
     /// through the registry) on the engine stand-ins copied to the home folder.
     /// </summary>
-    public class ToxicoDiffusionTests
+    public class ToxicoDiffusionTests : Home
     {
         private static readonly string Dir = Home.Folder("ToxicoDiffusionTest");
 
