@@ -159,6 +159,40 @@ namespace BMDS20.Tests
             Directory.Delete(sDir, true);
         }
 
+        /// <summary>
+        /// A session row's Option > New: the option window builds its controls from these files,
+        /// takes the column choices and saves the option file.
+        /// </summary>
+        [Theory]
+        [InlineData("Dichotomous", "Multistage"), InlineData("Dichotomous_Alternative", "Weibull-BgDose")]
+        [InlineData("Continuous", "Polynomial"), InlineData("Nested_Dichotomous", "NLogistic")]
+        public void OptionWindowOfEachGroupSavesANewOptionFile(string sGroup, string sModel)
+        {
+            string sDir = newFolder();
+            string sDax = writeDax(sDir, sGroup);
+            string sOpt = Path.Combine(sDir, "new.opt");
+            using (mainForm oMain = new mainForm())
+            {
+                CRunParams oParams = new CRunParams(eToDo.create, sModel, sGroup, sDax, "", null);
+                optionsFrm oForm = new optionsFrm(oMain, ref oParams, null);
+                Assert.True(oForm.InitVariables(false));
+                oForm.Show();
+                string[] aHeader = aData[sGroup.Replace("_Alternative", "")][0].Split(' ');
+                string[] aCodes = aColumns[sGroup.Replace("_Alternative", "")];
+                for (int c = 0; c < aCodes.Length; c++)
+                    oForm.aColCtrl[aCodes[c]].Text = aHeader[c];
+                Assert.True((bool)typeof(optionsFrm).GetMethod("saveAllDGV2Xml", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(oForm, new object[] { sOpt }));
+                oForm.bDataChanged = false;
+                oForm.Close();
+            }
+            CBMDSModel oModel = CMiscellaneous.createModel(sModel, sDax, sOpt);
+            oModel.GroupName = sGroup;
+            Assert.True(oModel.InitVariables(new ErrorLogStringWriter()));
+            Assert.Equal(aData[sGroup.Replace("_Alternative", "")][0].Split(' ')[0], oModel.getVarValue("DOSE"));
+            Directory.Delete(sDir, true);
+        }
+
         [Fact]
         public void OutputLabelsAreParsed()
         {
