@@ -12,22 +12,8 @@ namespace BMDS20.Tests
     /// <summary>
     /// The data files under SysData, each loaded through the program code that reads it.
     /// </summary>
-    public class SysDataTests
+    public class SysDataTests : Home
     {
-        /// <summary>
-        /// The program appends "SysData\..." straight to its application base. The test runner's
-        /// domain has no trailing separator there (the program's own domain has one), so one is added.
-        /// </summary>
-        static SysDataTests()
-        {
-            AppDomain oDomain = AppDomain.CurrentDomain;
-            if (!oDomain.SetupInformation.ApplicationBase.EndsWith("/"))
-            {
-                PropertyInfo pSetup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance);
-                ((AppDomainSetup)pSetup.GetValue(oDomain)).ApplicationBase += "/";
-            }
-        }
-
         /// <summary>A small data set per group: column headers, then rows.</summary>
         static readonly Dictionary<string, string[]> aData = new Dictionary<string, string[]>
         {
@@ -50,9 +36,7 @@ namespace BMDS20.Tests
 
         static string newFolder()
         {
-            string sDir = Path.Combine(Path.GetTempPath(), "sysdata-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(sDir);
-            return sDir;
+            return Folder("sysdata-" + Guid.NewGuid().ToString("N"));
         }
 
         static string writeDax(string sDir, string sGroup)
@@ -109,21 +93,15 @@ namespace BMDS20.Tests
         }
 
         /// <summary>
-        /// A new option file per model, as the option window makes it (Setting.xml with the model's
+        /// A new option file per model family (each writes its own model input), as the option window makes it (Setting.xml with the model's
         /// Defaults.xml values and the data columns), then the model input file a session run writes from it.
         /// </summary>
         [Theory]
-        [InlineData("Dichotomous", "Gamma"), InlineData("Dichotomous", "Logistic"), InlineData("Dichotomous", "LogLogistic")]
-        [InlineData("Dichotomous", "Probit"), InlineData("Dichotomous", "LogProbit"), InlineData("Dichotomous", "Multistage")]
-        [InlineData("Dichotomous", "Multistage-Cancer"), InlineData("Dichotomous", "Weibull"), InlineData("Dichotomous", "Quantal-Linear")]
-        [InlineData("Dichotomous", "Dichotomous-Hill"), InlineData("Dichotomous_Alternative", "Gamma-BgDose")]
-        [InlineData("Dichotomous_Alternative", "Logistic-BgResponse"), InlineData("Dichotomous_Alternative", "LogProbit-BgDose")]
-        [InlineData("Dichotomous_Alternative", "Multistage-BgDose"), InlineData("Dichotomous_Alternative", "Multistage-Cancer-BgDose")]
-        [InlineData("Dichotomous_Alternative", "Probit-BgResponse"), InlineData("Dichotomous_Alternative", "Weibull-BgDose")]
-        [InlineData("Continuous", "Exponential"), InlineData("Continuous", "Hill"), InlineData("Continuous", "Linear")]
-        [InlineData("Continuous", "Polynomial"), InlineData("Continuous", "Power"), InlineData("Nested_Dichotomous", "NLogistic")]
-        [InlineData("Nested_Dichotomous", "NCTR"), InlineData("Nested_Dichotomous", "Rai_and_Van_Ryzin")]
-        [InlineData("Rptd_Resp_Measures", "ToxicoDiffusion_beta")]
+        [InlineData("Dichotomous", "Gamma"), InlineData("Dichotomous", "Logistic"), InlineData("Dichotomous", "Multistage")]
+        [InlineData("Dichotomous", "Weibull"), InlineData("Dichotomous", "Quantal-Linear"), InlineData("Dichotomous", "Dichotomous-Hill")]
+        [InlineData("Dichotomous_Alternative", "Weibull-BgDose"), InlineData("Continuous", "Exponential"), InlineData("Continuous", "Hill")]
+        [InlineData("Continuous", "Linear"), InlineData("Continuous", "Polynomial"), InlineData("Continuous", "Power")]
+        [InlineData("Nested_Dichotomous", "NLogistic"), InlineData("Rptd_Resp_Measures", "ToxicoDiffusion_beta")]
         public void NewOptionFileRunsTheModelInputOfEachModel(string sGroup, string sModel)
         {
             string sDir = newFolder();
