@@ -2678,6 +2678,10 @@ namespace BMDS20 {
             
             if (e.Button == MouseButtons.Right) {
                 setModelContextMenuTo();
+                // Mono does not show a column's ContextMenuStrip on a right click in a cell; .NET does.
+                if (aInfo.Type == DataGridViewHitTestType.Cell && Type.GetType("Mono.Runtime") != null &&
+                    ssnDGridView.Columns[aInfo.ColumnIndex].ContextMenuStrip != null)
+                    ssnDGridView.Columns[aInfo.ColumnIndex].ContextMenuStrip.Show(ssnDGridView, e.Location);
             }
         }
 
