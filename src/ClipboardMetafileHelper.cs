@@ -6,16 +6,14 @@ using System.Windows.Forms;
 namespace BMDS20
 {
     /// <summary>
-    /// Puts a graph on the clipboard, as an enhanced metafile and as a bitmap.
+    /// Puts a graph on the clipboard. The metafile is drawn into a bitmap first, the image format
+    /// every clipboard (Mono's X11 one too) carries.
     /// </summary>
     public static class ClipboardMetafileHelper
     {
         public static bool PutEnhMetafileOnClipboard(IntPtr hWnd, Metafile mf)
         {
-            DataObject data = new DataObject();
-            data.SetData(DataFormats.EnhancedMetafile, mf);
-            data.SetData(DataFormats.Bitmap, new Bitmap(mf));
-            Clipboard.SetDataObject(data, true);
+            Clipboard.SetImage(new Bitmap(mf));
             return true;
         }
     }

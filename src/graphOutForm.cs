@@ -35,6 +35,7 @@ namespace BMDS20
             graphPage = new TabPage("Graph");
             outTextBox = new TextBox();
             graphPictureBox = new PictureBox();
+            outTextBox.Name = "outTextBox";
             outTextBox.Multiline = true;
             outTextBox.ReadOnly = true;
             outTextBox.ScrollBars = ScrollBars.Both;
@@ -42,6 +43,7 @@ namespace BMDS20
             outTextBox.BackColor = SystemColors.Window;
             outTextBox.Font = new Font(FontFamily.GenericMonospace, 9F);
             outTextBox.Dock = DockStyle.Fill;
+            graphPictureBox.Name = "graphPictureBox";
             graphPictureBox.Dock = DockStyle.Fill;
             graphPictureBox.SizeMode = PictureBoxSizeMode.Zoom;
             graphPictureBox.BackColor = Color.White;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Xml;
 
 namespace BMDS20.Tests
 {
@@ -30,6 +31,39 @@ namespace BMDS20.Tests
             if (Directory.Exists(sDir)) Directory.Delete(sDir, true);
             Directory.CreateDirectory(sDir);
             return sDir;
+        }
+
+        /// <summary>Writes a .dax file: the column names, then each row's values, space-separated.</summary>
+        public static string WriteDax(string sPath, string sColumns, params string[] aRows)
+        {
+            string[] aNames = sColumns.Split(' ');
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("BMDSdata");
+            doc.AppendChild(root);
+            foreach (string sRow in aRows)
+            {
+                XmlElement row = doc.CreateElement("Datarows");
+                string[] aValues = sRow.Split(' ');
+                for (int c = 0; c < aNames.Length; c++)
+                    row.AppendChild(doc.CreateElement(aNames[c])).InnerText = aValues[c];
+                root.AppendChild(row);
+            }
+            doc.Save(sPath);
+            return sPath;
+        }
+
+        /// <summary>Writes an option file from SysData\Setting.xml with the given "CODE=value" options set.</summary>
+        public static string WriteOpt(string sPath, params string[] aOptions)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(CMiscellaneous.getBMDS_HOME(), "SysData", "Setting.xml"));
+            foreach (string sOption in aOptions)
+            {
+                string[] aPair = sOption.Split('=');
+                doc.SelectSingleNode("//" + aPair[0]).InnerText = aPair[1];
+            }
+            doc.Save(sPath);
+            return sPath;
         }
     }
 }
