@@ -856,7 +856,7 @@ namespace BMDS20
 
                 if (doWhat == eToDo.create)
                 {
-                    if (opf.LastAct == eLastAct.OKed)
+                    if (opf.LastAct == eLastAct.saved)
                     {
                         if ((!string.IsNullOrEmpty(opf.SettingFile)) && 
                             (!ofname.Contains("SETTING.XML") & !(ofname.Contains("SETTINGL.XML"))))
@@ -872,7 +872,7 @@ namespace BMDS20
                         mMainTStripStatusLabel.Text = "New option file creation aborted by user.";
                     }
                 }
-                else if (opf.LastAct == eLastAct.OKed)
+                else if (opf.LastAct == eLastAct.saved)
                 {
                     dataGridView1.Rows[mrClickedCell.RowIndex].Cells[tumColsNdx.optFullCol.ToString()].Value = (opf.SettingFile);
                     dataGridView1.Rows[mrClickedCell.RowIndex].Cells[tumColsNdx.optCol.ToString()].Value = Path.GetFileName(opf.SettingFile);

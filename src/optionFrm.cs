@@ -2018,9 +2018,9 @@ namespace BMDS20
                 }
             }
 
-            // Column memory is written only when the form really closes and nothing was saved or
-            // cancelled on the way out (LastAct is still none).
-            if (!e.Cancel && LastAct == eLastAct.none)
+            // Column memory is written, and column changes offered, only when the form really
+            // closes after a save (LastAct is saved).
+            if (!e.Cancel && LastAct == eLastAct.saved)
             {
                 if (mItsMe != null)
                 {

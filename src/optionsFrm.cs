@@ -1413,10 +1413,9 @@ namespace BMDS20
                 }
             }
 
-            // Column choices are remembered and column changes checked only while LastAct is still
-            // none. Both steps are skipped after any successful save in this session or a
-            // cancelled prompt.
-            if (!e.Cancel && LastAct == eLastAct.none)   // exit action
+            // Column choices are remembered and column changes checked only after a save
+            // (LastAct is saved); both steps are skipped when nothing was saved.
+            if (!e.Cancel && LastAct == eLastAct.saved)   // exit action
             {
                 if (mItsMe != null)
                 {

@@ -1254,7 +1254,7 @@ namespace BMDS20 {
                 sMsg = sMsg.ToUpper();
                 sPath = sMsg.ToUpper();
                 if (toDo == eToDo.create) {
-                    if (optFrm.LastAct == eLastAct.none || optFrm.LastAct == eLastAct.savedChgCol) {
+                    if (optFrm.LastAct == eLastAct.saved || optFrm.LastAct == eLastAct.savedChgCol) {
                         // not previewing
                         if (!string.IsNullOrEmpty(optFrm.SettingFile) && !(sPath.Contains("SETTING.XML") | sPath.Contains("SETTINGL.XML"))) {
                             mMainTStripStatusLabel.Text = "New option file created and saved.";
@@ -1265,12 +1265,12 @@ namespace BMDS20 {
                         mMainTStripStatusLabel.ForeColor = Color.Red;
                         mMainTStripStatusLabel.Text = "New option file creation aborted by user.";
                     }
-                } else if (optFrm.LastAct == eLastAct.none || optFrm.LastAct == eLastAct.savedChgCol) {
+                } else if (optFrm.LastAct == eLastAct.saved || optFrm.LastAct == eLastAct.savedChgCol) {
                     ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["setFullPathCol"].Value = optFrm.SettingFile;
                     ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["setCol"].Value = Path.GetFileName(optFrm.SettingFile);
                 }
                 if (File.Exists(ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["setFullPathCol"].Value.ToString())) {
-                    if (optFrm.LastAct == eLastAct.none || optFrm.LastAct == eLastAct.savedChgCol) {
+                    if (optFrm.LastAct == eLastAct.saved || optFrm.LastAct == eLastAct.savedChgCol) {
                         if (!string.IsNullOrEmpty(optFrm.SettingFile) && File.Exists(optFrm.SettingFile))
                             CMiscellaneous.setPath4Type(eFileTypes.optFile, Path.GetDirectoryName(optFrm.SettingFile));
                     }
