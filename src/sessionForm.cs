@@ -2077,7 +2077,6 @@ namespace BMDS20 {
             this.ssnDGridView.CurrentCellChanged += new System.EventHandler(this.dataGridView1_CurrentCellChanged);
             this.ssnDGridView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ssnDGridView_KeyDown);
 
-            this.ssnDGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
             this.ssnDGridView.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnKeystrokeOrF2;
             // 
             // groupCol
@@ -2086,7 +2085,7 @@ namespace BMDS20 {
             this.groupCol.MinimumWidth = 180;
             this.groupCol.Name = "groupCol";
             this.groupCol.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.groupCol.Width = 150;
+            this.groupCol.Width = 180;
             this.groupCol.Visible = true;
             this.groupCol.DisplayStyle = DataGridViewComboBoxDisplayStyle.DropDownButton;
             // 
@@ -2177,6 +2176,7 @@ namespace BMDS20 {
             this.setFullPathCol.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             this.setFullPathCol.Visible = false;
             this.setFullPathCol.Width = 5;
+            this.ssnDGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.ColumnHeaderSelect;
         ((System.ComponentModel.ISupportInitialize)(this.ssnDGridView)).EndInit();
         }
 
@@ -2566,7 +2566,7 @@ namespace BMDS20 {
         /// menu. Changing group or model revises an existing option file.
         /// </summary>
         private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
-            if (e.RowIndex != -1 && e.ColumnIndex != -1 && !bPasting) {
+            if (e.RowIndex != -1 && e.ColumnIndex != -1 && !bPasting && ssnDGridView.Rows[e.RowIndex].Cells[(int)SsnDataNdx.setFullPathCol].Value != null) {
                 mbSessionChanged = true;
                 bool bRunning = false;
                 if (e.ColumnIndex == (int)SsnDataNdx.groupCol) {
