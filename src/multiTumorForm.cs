@@ -1689,10 +1689,9 @@ namespace BMDS20
             bDataChanged = true;
             // For a new session, Run, Display and both Save buttons are enabled only once the
             // clicked row has both a data file and an option file.
-            if (this.bNewFile)
+            if (this.bNewFile && mrClickedCell != null)
             {
-                // This uses mrClickedCell instead of e.RowIndex, and it is null until a cell has
-                // been entered or clicked.
+                // This uses mrClickedCell instead of e.RowIndex.
                 DataGridViewCell oCell = dataGridView1.Rows[mrClickedCell.RowIndex].Cells[tumColsNdx.datCol.ToString()];
                 DataGridViewCell xCell = dataGridView1.Rows[mrClickedCell.RowIndex].Cells[tumColsNdx.optCol.ToString()];
 

@@ -1898,6 +1898,7 @@ namespace BMDS20
                             sbTmp.Append(mItsMe.getColumnValue(sKey));
                             ((ComboBox)aColCtrl[sKey]).Text = sbTmp.ToString();
                         }
+                        save2OptionVars();
                     }
                 }
 

@@ -1235,6 +1235,7 @@ namespace BMDS20
                         sbOpt.Append(mItsMe.getColumnValue(strColName));
                         ((ComboBox)aColCtrl[strColName]).Text = sbOpt.ToString();
                     }
+                    save2OptionVars();
                 }
             }
 

@@ -31,7 +31,8 @@ namespace BMDS20.Tests
 
         static object Call(object o, string name, params object[] args)
         {
-            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null,
+                args.Select(a => a is EventArgs ? typeof(EventArgs) : a is Form ? typeof(object) : a.GetType()).ToArray(), null).Invoke(o, args);
         }
 
         static T Get<T>(object o, string name)
@@ -62,23 +63,54 @@ namespace BMDS20.Tests
             return x.SelectSingleNode("//" + code).InnerText;
         }
 
+        /// <summary>An option file from the SysData template with the given codes set.</summary>
+        string Opt(string name, params string[] codeValues)
+        {
+            XmlDocument x = new XmlDocument();
+            x.Load(Path.Combine(CMiscellaneous.getBMDS_HOME(), "SysData", "Setting.xml"));
+            for (int i = 0; i < codeValues.Length; i += 2)
+                x.SelectSingleNode("//" + codeValues[i]).InnerText = codeValues[i + 1];
+            string path = Path.Combine(dir, name);
+            x.Save(path);
+            return path;
+        }
+
+        static DataGridViewRow Row(DataGridView g, int i, string group, string model, string dax, string opt)
+        {
+            DataGridViewRow row = g.Rows[i];
+            row.Cells["groupCol"].Value = group;
+            row.Cells["modelNameCol"].Value = model;
+            row.Cells["datFullPathCol"].Value = dax;
+            row.Cells["dataCol"].Value = Path.GetFileName(dax);
+            row.Cells["setFullPathCol"].Value = opt;
+            row.Cells["setCol"].Value = Path.GetFileName(opt);
+            return row;
+        }
+
+        static void Click(object o, string handler) { Call(o, handler, o, EventArgs.Empty); }
+
         /// <summary>Runs act on the next modal option window (and answers Yes to any message box)
         /// while the caller's ShowDialog waits.</summary>
         static Timer Drive(Action<optionBaseFrm> act)
         {
-            Timer t = new Timer { Interval = 200 };
-            bool done = false;
+            Timer t = new Timer { Interval = 300 };
+            int step = 0;
             t.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f is optionBaseFrm && f.Visible && f.Modal && !done) { done = true; act((optionBaseFrm)f); f.BeginInvoke((Action)f.Close); return; }
-                    foreach (Control c in f.Controls)
-                        if (c is Button && c.Text.Replace("&", "") == "Yes" && !(f is optionBaseFrm)) { ((Button)c).PerformClick(); return; }
-                }
+                Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                Button yes = open.Where(f => !(f is optionBaseFrm)).SelectMany(All).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                optionBaseFrm opt = open.OfType<optionBaseFrm>().FirstOrDefault(f => f.Modal);
+                if (yes != null) yes.PerformClick();
+                else if (opt != null && step == 0) { step = 1; opt.BeginInvoke((Action)(() => { act(opt); step = 2; })); }
+                else if (opt != null && step == 2) { step = 3; opt.BeginInvoke((Action)opt.Close); }
             };
             t.Start();
             return t;
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
         }
 
         [Fact]
@@ -106,6 +138,96 @@ namespace BMDS20.Tests
                 Call(ssn, "doOptionFile", eToDo.create);
             Assert.Equal(opt, row.Cells["setFullPathCol"].Value);
             Assert.Equal("Conc", Code(opt, "DOSE"));
+        }
+    
+
+        [Fact]
+        public void SessionEditedDoseColumnReachesTheOtherOptionFiles()
+        {
+            string dax = Dax("a.dax", "Dose");
+            string a = Opt("a.opt", "DOSE", "Dose", "NSUB", "N", "INCD", "Inc");
+            string b = Opt("b.opt", "DOSE", "Dose", "NSUB", "N", "INCD", "Inc", "BMR", "0.2");
+            sessionForm ssn = new sessionForm { MdiParent = main };
+            ssn.InitVariables(false);
+            Call(ssn, "addNewRecord", 1);
+            DataGridView g = Get<DataGridView>(ssn, "ssnDGridView");
+            DataGridViewRow row = Row(g, 0, "Dichotomous", "Logistic", dax, a);
+            Row(g, 1, "Dichotomous", "Probit", dax, b);
+            g.CurrentCell = row.Cells["setCol"];
+            typeof(sessionForm).GetField("mrClickedCell", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ssn, row.Cells["setCol"]);
+            eLastAct last = eLastAct.none;
+            using (Drive(f =>
+            {
+                ((ComboBox)f.aColCtrl["DOSE"]).SelectedItem = "Conc";
+                Click(f, "saveButton_Click");
+                f.FormClosed += (s, e) => last = f.LastAct;
+            }))
+                Call(ssn, "doOptionFile", eToDo.edit);
+            Assert.Equal(eLastAct.savedChgCol, last);
+            Assert.Equal("Conc", Code(a, "DOSE"));
+            Assert.Equal("Conc", Code(b, "DOSE"));
+            Assert.Equal("0.2", Code(b, "BMR"));
+            Assert.Equal(a, row.Cells["setFullPathCol"].Value);
+        }
+
+        [Fact]
+        public void MultiTumorNewAndEditedOptionFilesReachTheGrid()
+        {
+            string dax = Dax("t.dax", "Dose"), opt = Path.Combine(dir, "t.opt");
+            CRunParams rp = new CRunParams(eToDo.create, "", "", "", "", null);
+            multiTumorForm tum = new multiTumorForm(main, ref rp);
+            tum.InitVariables(false);
+            DataGridView g = Get<DataGridView>(tum, "dataGridView1");
+            g.Rows[0].Cells[3].Value = dax;
+            g.Rows[0].Cells[4].Value = "";
+            typeof(multiTumorForm).GetField("mrClickedCell", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tum, g.Rows[0].Cells[2]);
+            using (Drive(f =>
+            {
+                Assert.IsType<optionFrm>(f);
+                ((ComboBox)f.aColCtrl["DOSE"]).SelectedItem = "Dose";
+                ((ComboBox)f.aColCtrl["NSUB"]).SelectedItem = "N";
+                ((ComboBox)f.aColCtrl["INCD"]).SelectedItem = "Inc";
+                Assert.True((bool)Call(f, "saveAllDGV2Xml", opt));
+                f.bDataChanged = false;
+            }))
+                Call(tum, "doOption", eToDo.create);
+            Assert.Equal(opt, g.Rows[0].Cells[4].Value);
+            Assert.Equal("t.opt", g.Rows[0].Cells[2].Value);
+            string other = Path.Combine(dir, "t2.opt");
+            using (Drive(f =>
+            {
+                ((CheckBox)f.aOtherCtrl["BMDLC"]).Checked = false;
+                f.aOtherCtrl["BMR"].Text = "0.05";
+                // Save As writes through the same path once its dialog names the file.
+                Assert.True((bool)Call(f, "saveAllDGV2Xml", other));
+                f.bDataChanged = false;
+            }))
+                Call(tum, "doOption", eToDo.edit);
+            Assert.Equal(other, g.Rows[0].Cells[4].Value);
+            Assert.Equal("0", Code(other, "BMDLC"));
+            Assert.Equal("0.05", Code(other, "BMR"));
+            Assert.Equal("Dose", Code(other, "DOSE"));
+        }
+
+        [Fact]
+        public void ResetToDefaultsInBothWindows()
+        {
+            string dax = Dax("d.dax", "Dose");
+            foreach (string model in new[] { "Logistic", "Multistage-Cancer" })
+            {
+                string opt = Opt(model + ".opt", "DOSE", "Dose", "NSUB", "N", "INCD", "Inc", "BMR", "0.3", "BMDLC", "0");
+                CRunParams rp = new CRunParams(eToDo.edit, model, "Dichotomous", dax, opt, null);
+                optionBaseFrm f = model == "Logistic" ? (optionBaseFrm)new optionsFrm(main, ref rp, null) : new optionFrm(main, ref rp);
+                Assert.True(f.InitVariables(true));
+                Assert.Equal("0.3", f.aOtherCtrl["BMR"].Text);
+                Click(f, "defaultButton_Click");
+                Click(f, "saveButton_Click");
+                Assert.Equal("0.1", Code(opt, "BMR"));
+                Assert.Equal("1", Code(opt, "BMDLC"));
+                Assert.Equal("Dose", Code(opt, "DOSE"));
+                Assert.Equal(eLastAct.saved, f.LastAct);
+                f.Dispose();
+            }
         }
     }
 }
