@@ -1750,6 +1750,13 @@ namespace BMDS20
                     bShiftKeyPressed = false;
                 }
             }
+
+            // Mono does not show a column's ContextMenuStrip on a right click in a cell; .NET does.
+            if (e.Button == MouseButtons.Right && myHitTest.Type == DataGridViewHitTestType.Cell && Type.GetType("Mono.Runtime") != null &&
+                dataGridView1.Columns[myHitTest.ColumnIndex].ContextMenuStrip != null)
+            {
+                dataGridView1.Columns[myHitTest.ColumnIndex].ContextMenuStrip.Show(dataGridView1, e.Location);
+            }
         }
 
         private int doSelection(DataGridViewCell pCell, DataGridViewCell cCell)
