@@ -1597,7 +1597,8 @@ namespace BMDS20
                         switch (myDet.Name.ToString())
                         {
                             case "runCol":
-                                oa[(int)tumColsNdx.runCol] = myDet.Value;
+                                // A bool: Mono's check box cell shows only a bool as checked (no TrueValue, no text).
+                                oa[(int)tumColsNdx.runCol] = myDet.Value == "1" || myDet.Value.Equals("true", StringComparison.OrdinalIgnoreCase);
                                 break;
                             case "datFullCol":
                                 oa[(int)tumColsNdx.datFullCol] = myDet.Value;
