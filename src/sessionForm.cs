@@ -2577,7 +2577,7 @@ namespace BMDS20 {
         /// menu. Changing group or model revises an existing option file.
         /// </summary>
         private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
-            if (e.RowIndex != -1 && e.ColumnIndex != -1 && !bPasting) {
+            if (e.RowIndex != -1 && e.ColumnIndex != -1 && !bPasting && ssnDGridView.Rows[e.RowIndex].Cells[(int)SsnDataNdx.setFullPathCol].Value != null) {
                 mbSessionChanged = true;
                 bool bRunning = false;
                 if (e.ColumnIndex == (int)SsnDataNdx.groupCol) {
