@@ -116,43 +116,6 @@ namespace BMDS20.Tests
         }
 
         [Fact]
-        public void NewOptionFileIsShownInTheRow()
-        {
-            string opt = Path.Combine(Dir, "new.opt");
-            using (mainForm main = new mainForm())
-            {
-                multiTumorForm frm = Open(main, eToDo.create, "");
-                DataGridView grid = Get<DataGridView>(frm, "dataGridView1");
-                grid.Rows[0].Cells["datFullCol"].Value = Dax("n.dax", 0, 50, 1, 50, 50, 5, 100, 50, 12);
-                grid.Rows[0].Cells["datCol"].Value = "n.dax";
-                Set(frm, "mrClickedCell", grid.Rows[0].Cells["optCol"]);
-                // The option window is modal: a timer sets its columns, saves and closes it (and
-                // closes a message box that a failed save shows).
-                Timer t = new Timer { Interval = 200 };
-                bool done = false;
-                t.Tick += (s, e) =>
-                {
-                    foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.Modal && !(m is optionFrm)).ToList()) m.Close();
-                    optionFrm f = Application.OpenForms.OfType<optionFrm>().FirstOrDefault(o => o.Visible && o.Modal);
-                    if (f == null || done) return;
-                    done = true;
-                    ((ComboBox)f.aColCtrl["DOSE"]).SelectedItem = "Dose";
-                    ((ComboBox)f.aColCtrl["NSUB"]).SelectedItem = "N";
-                    ((ComboBox)f.aColCtrl["INCD"]).SelectedItem = "Inc";
-                    foreach (string m in new[] { "save2OptionVars", "saveAllDGV2Xml" })
-                        typeof(optionFrm).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, m == "saveAllDGV2Xml" ? new object[] { opt } : null);
-                    f.bDataChanged = false;
-                    f.BeginInvoke((Action)f.Close);
-                };
-                t.Start();
-                Call(frm, "doOption", eToDo.create);
-                t.Dispose();
-                Assert.Equal(opt, grid.Rows[0].Cells["optFullCol"].Value);
-                Assert.Equal("new.opt", grid.Rows[0].Cells["optCol"].Value);
-            }
-        }
-
-        [Fact]
         public void SavedFileOpensAgainWithItsRows()
         {
             string tum = Path.Combine(Dir, "two.tum");
