@@ -1597,7 +1597,8 @@ namespace BMDS20
                         switch (myDet.Name.ToString())
                         {
                             case "runCol":
-                                oa[(int)tumColsNdx.runCol] = myDet.Value;
+                                // A bool: Mono's check box cell shows only a bool as checked (no TrueValue, no text).
+                                oa[(int)tumColsNdx.runCol] = myDet.Value == "1" || myDet.Value.Equals("true", StringComparison.OrdinalIgnoreCase);
                                 break;
                             case "datFullCol":
                                 oa[(int)tumColsNdx.datFullCol] = myDet.Value;
@@ -1749,6 +1750,13 @@ namespace BMDS20
                     doSelection(mPrevClickedCell, mrClickedCell);
                     bShiftKeyPressed = false;
                 }
+            }
+
+            // Mono does not show a column's ContextMenuStrip on a right click in a cell; .NET does.
+            if (e.Button == MouseButtons.Right && myHitTest.Type == DataGridViewHitTestType.Cell && Type.GetType("Mono.Runtime") != null &&
+                dataGridView1.Columns[myHitTest.ColumnIndex].ContextMenuStrip != null)
+            {
+                dataGridView1.Columns[myHitTest.ColumnIndex].ContextMenuStrip.Show(dataGridView1, e.Location);
             }
         }
 
