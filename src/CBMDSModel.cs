@@ -210,7 +210,7 @@ namespace BMDS20
         {
             StringBuilder sbFull = new StringBuilder();
             // if the sData file does not contain a directory path, use the path to the dataset folder.
-            if (sData.LastIndexOf("\\") < 0)
+            if (sData.LastIndexOfAny(new char[] { '\\', '/' }) < 0)
             {
                 sbFull.Append(CMiscellaneous.getPath4Type(eFileTypes.daxFile));
                 if (!sbFull.ToString().EndsWith("\\"))
@@ -223,9 +223,9 @@ namespace BMDS20
             mOutFile = sData.Substring(0, sData.LastIndexOf("\\") + 1)
                        + Path.GetFileNameWithoutExtension(sData) + ".out";
             sbFull.Append(DFilePath);
-            mOutFile = DFilePath.Substring(0, DFilePath.LastIndexOf("\\") + 1)
+            mOutFile = DFilePath.Substring(0, DFilePath.LastIndexOfAny(new char[] { '\\', '/' }) + 1)
                        + Path.GetFileNameWithoutExtension(DFilePath) + ".out";
-            mPltFile = sbFull.ToString().Substring(0, sbFull.ToString().LastIndexOf("\\") + 1)
+            mPltFile = sbFull.ToString().Substring(0, sbFull.ToString().LastIndexOfAny(new char[] { '\\', '/' }) + 1)
                             + Path.GetFileNameWithoutExtension(sbFull.ToString()) + ".plt";
             sbFull.Remove(0, sbFull.Length);
             sbFull.Append(CMiscellaneous.getPath4Type(eFileTypes.tempFile));

@@ -1121,7 +1121,7 @@ namespace BMDS20
                 {
                     ProcessStartInfo processPltInfo = new ProcessStartInfo();
                     processPltInfo.FileName = getBMDS_HOME() + oBMDSModel.ModelPlotter;
-                    processPltInfo.Arguments = oBMDSModel.File002;
+                    processPltInfo.Arguments = convBS2Slash(oBMDSModel.File002, new char[] { '\\' });
                     processPltInfo.WindowStyle = ProcessWindowStyle.Hidden;
                     processPltInfo.UseShellExecute = false;
                     processPltInfo.CreateNoWindow = true;
@@ -1170,7 +1170,7 @@ namespace BMDS20
                         }
                         else
                         {
-                            processPltInfo.Arguments = sFilePath.ToString();
+                            processPltInfo.Arguments = convBS2Slash(sFilePath.ToString(), new char[] { '\\' });
                             Process processPlt = new Process();
                             processPlt.StartInfo = processPltInfo;
                             processPlt.Start();

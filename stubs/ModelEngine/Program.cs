@@ -146,7 +146,7 @@ namespace BMDS20.Stubs
                 sb.AppendFormat("{0}  {1}  {2}  {3}  {4}", F(dat.Dose[i]), F(dat.Pos[i]), F(ex), F(dat.N[i]), F(res)).AppendLine();
                 points.Add(Wilson(dat.Dose[i], dat.Pos[i], dat.N[i]));
             }
-            WriteTail(sb, f, chi, nObs, "Risk Type = " + (extra ? "Extra" : "Added"), bmrLine[0]);
+            WriteTail(sb, f, chi, nObs - f.NFree, "Risk Type = " + (extra ? "Extra" : "Added"), bmrLine[0]);
             File.WriteAllText(outPath, sb.ToString());
             Write002(dBase + ".002", f, "Fraction Affected", points);
         }
@@ -279,7 +279,7 @@ namespace BMDS20.Stubs
                 sb.AppendFormat("{0}  {1}  {2}  {3}  {4}", F(dat.GroupDose[g]), F(obs), F(ex), F(n), F(res)).AppendLine();
                 points.Add(Wilson(dat.GroupDose[g], obs, n));
             }
-            WriteTail(sb, f, chi, dat.GroupDose.Length, "Risk Type = " + (extra ? "Extra" : "Added"), bmrLine[0]);
+            WriteTail(sb, f, chi, dat.GroupDose.Length - FreeAmong(f, 0, 5), "Risk Type = " + (extra ? "Extra" : "Added"), bmrLine[0]);
             File.WriteAllText(outPath, sb.ToString());
             Write002(dBase + ".002", f, "Fraction Affected", points);
         }
@@ -399,9 +399,15 @@ namespace BMDS20.Stubs
             sb.AppendLine();
         }
 
-        static void WriteTail(StringBuilder sb, Fit f, double chi, int nGroups, string riskLine, double bmr)
+        /// <summary>Free parameters with index in [from, to): those of the mean or probability (the
+        /// goodness-of-fit degrees of freedom leave out variance and correlation parameters).</summary>
+        static int FreeAmong(Fit f, int from, int to)
         {
-            int df = nGroups - f.NFree;
+            return Enumerable.Range(from, to - from).Count(i => !f.Fixed[i]);
+        }
+
+        static void WriteTail(StringBuilder sb, Fit f, double chi, int df, string riskLine, double bmr)
+        {
             sb.AppendLine();
             sb.AppendFormat("Chi-square = {0}", F(chi)).AppendLine();
             sb.AppendFormat("Degrees of freedom = {0}", df).AppendLine();
@@ -443,7 +449,7 @@ namespace BMDS20.Stubs
             }
             string[] types = { "Abs. Dev.", "Std. Dev.", "Rel. Dev.", "Point", "Extra" };
             int t = (int)bmrLine[0];
-            WriteTail(sb, f, chi, shown.Dose.Length, "BMR Type = " + (t >= 0 && t < 5 ? types[t] : "Std. Dev.")
+            WriteTail(sb, f, chi, shown.Dose.Length - FreeAmong(f, 2, f.Est.Length), "BMR Type = " + (t >= 0 && t < 5 ? types[t] : "Std. Dev.")
                 + (dir > 0 ? " (increasing)" : " (decreasing)"), bmrLine[1]);
         }
 
