@@ -21,31 +21,6 @@ namespace BMDS20.Tests
             Dir = Home.Folder("MultiTumorTest");
         }
 
-        /// <summary>Writes a .dax file of dose, N and incidence rows.</summary>
-        private static string WriteDax(string name, params int[] rows)
-        {
-            string s = "<BMDSdata>";
-            for (int i = 0; i < rows.Length; i += 3)
-                s += string.Format("<Datarows><Dose>{0}</Dose><N>{1}</N><Inc>{2}</Inc></Datarows>", rows[i], rows[i + 1], rows[i + 2]);
-            string path = Path.Combine(Dir, name);
-            File.WriteAllText(path, s + "</BMDSdata>");
-            return path;
-        }
-
-        /// <summary>Writes an option file from SysData\Setting.xml with the columns and the degree set.</summary>
-        private static string WriteOpt(string name, int degree)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Path.Combine(CMiscellaneous.getBMDS_HOME(), "SysData", "Setting.xml"));
-            doc.SelectSingleNode("//DOSE").InnerText = "Dose";
-            doc.SelectSingleNode("//NSUB").InnerText = "N";
-            doc.SelectSingleNode("//INCD").InnerText = "Inc";
-            doc.SelectSingleNode("//DEGP").InnerText = degree.ToString();
-            string path = Path.Combine(Dir, name);
-            doc.Save(path);
-            return path;
-        }
-
         /// <summary>Writes a .tum file whose rows are (data, option) path pairs.</summary>
         private static string WriteTum(string name, string outFile, params string[] files)
         {
@@ -70,8 +45,8 @@ namespace BMDS20.Tests
             string outFile = Path.Combine(Dir, "two.out");
             if (File.Exists(outFile)) File.Delete(outFile);
             string tum = WriteTum("two.tum", outFile,
-                WriteDax("t1.dax", 0, 50, 1, 50, 50, 5, 100, 50, 12, 200, 50, 25), WriteOpt("deg2.opt", 2),
-                WriteDax("t2.dax", 0, 50, 0, 50, 50, 2, 100, 50, 6, 200, 50, 9), WriteOpt("deg1.opt", 1));
+                WriteDax(Path.Combine(Dir, "t1.dax"), "Dose N Inc", "0 50 1", "50 50 5", "100 50 12", "200 50 25"), WriteOpt(Path.Combine(Dir, "deg2.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc", "DEGP=2"),
+                WriteDax(Path.Combine(Dir, "t2.dax"), "Dose N Inc", "0 50 0", "50 50 2", "100 50 6", "200 50 9"), WriteOpt(Path.Combine(Dir, "deg1.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc", "DEGP=1"));
 
             Assert.Equal(0, CMiscellaneous.doConsoleRun(tum));
 
@@ -90,8 +65,8 @@ namespace BMDS20.Tests
             Directory.CreateDirectory(Dir);
             string missing = Path.Combine(Dir, "nothere.dax");
             string tum = WriteTum("missing.tum", Path.Combine(Dir, "missing.out"),
-                WriteDax("t1.dax", 0, 50, 1, 50, 50, 5, 100, 50, 12, 200, 50, 25), WriteOpt("deg2.opt", 2),
-                missing, WriteOpt("deg1.opt", 1));
+                WriteDax(Path.Combine(Dir, "t1.dax"), "Dose N Inc", "0 50 1", "50 50 5", "100 50 12", "200 50 25"), WriteOpt(Path.Combine(Dir, "deg2.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc", "DEGP=2"),
+                missing, WriteOpt(Path.Combine(Dir, "deg1.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc", "DEGP=1"));
 
             Assert.Equal(1, CMiscellaneous.doConsoleRun(tum));
             Assert.Contains(missing + " could not be processed.",

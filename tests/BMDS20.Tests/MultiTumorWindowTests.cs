@@ -32,31 +32,6 @@ namespace BMDS20.Tests
             typeof(multiTumorForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(frm, value);
         }
 
-        /// <summary>A .dax file of dose, N and incidence rows.</summary>
-        private static string Dax(string name, params int[] rows)
-        {
-            string s = "<BMDSdata>";
-            for (int i = 0; i < rows.Length; i += 3)
-                s += string.Format("<Datarows><Dose>{0}</Dose><N>{1}</N><Inc>{2}</Inc></Datarows>", rows[i], rows[i + 1], rows[i + 2]);
-            string path = Path.Combine(Dir, name);
-            File.WriteAllText(path, s + "</BMDSdata>");
-            return path;
-        }
-
-        /// <summary>An option file from SysData\Setting.xml with the columns and the degree set.</summary>
-        private static string Opt(string name, int degree)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Path.Combine(CMiscellaneous.getBMDS_HOME(), "SysData", "Setting.xml"));
-            doc.SelectSingleNode("//DOSE").InnerText = "Dose";
-            doc.SelectSingleNode("//NSUB").InnerText = "N";
-            doc.SelectSingleNode("//INCD").InnerText = "Inc";
-            doc.SelectSingleNode("//DEGP").InnerText = degree.ToString();
-            string path = Path.Combine(Dir, name);
-            doc.Save(path);
-            return path;
-        }
-
         private static multiTumorForm Open(mainForm main, eToDo doWhat, string tum)
         {
             CRunParams rp = new CRunParams(doWhat, "", "", tum, "", null);
@@ -81,8 +56,8 @@ namespace BMDS20.Tests
         {
             multiTumorForm frm = Open(main, eToDo.create, "");
             Call(frm, "addNewRecord", 1);
-            Fill(frm, 0, Dax("t1.dax", 0, 50, 1, 50, 50, 5, 100, 50, 12, 200, 50, 25), Opt("deg2.opt", 2));
-            Fill(frm, 1, Dax("t2.dax", 0, 50, 0, 50, 50, 2, 100, 50, 6, 200, 50, 9), Opt("deg1.opt", 1));
+            Fill(frm, 0, WriteDax(Path.Combine(Dir, "t1.dax"), "Dose N Inc", "0 50 1", "50 50 5", "100 50 12", "200 50 25"), WriteOpt(Path.Combine(Dir, "deg2.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc", "DEGP=2"));
+            Fill(frm, 1, WriteDax(Path.Combine(Dir, "t2.dax"), "Dose N Inc", "0 50 0", "50 50 2", "100 50 6", "200 50 9"), WriteOpt(Path.Combine(Dir, "deg1.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc", "DEGP=1"));
             Get<TextBox>(frm, "outFileTextBox").Text = Path.Combine(Dir, outName);
             return frm;
         }
