@@ -1289,11 +1289,12 @@ namespace BMDS20
         /// later line is a row. Tab, comma and space all act as delimiters, whichever import is
         /// chosen. After loading, the grid is padded to the default size with blank cells.
         /// mbDataChanged reflects only whether the import succeeded.
+        /// Given trData (the Excel import's sheet as text), it reads that instead of asking for a file.
         /// </summary>
-        private bool importTextFile(OpenFileDialog op)
+        private bool importTextFile(OpenFileDialog op, TextReader trData = null)
         {
             bool success = false;
-            if (op.ShowDialog() == DialogResult.OK)
+            if (trData != null || op.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
@@ -1314,7 +1315,7 @@ namespace BMDS20
 
                     dataGridView1.Invalidate();
 
-                    using (StreamReader sr = new StreamReader(op.FileName))
+                    using (TextReader sr = trData ?? new StreamReader(op.FileName))
                     {
                         string sTmp = "";
                         string[] sVal;

@@ -17,8 +17,8 @@ namespace BMDS20
         {
             base.OnCellValidated(e);
             // Commit after base validation so only a value that passed validation reaches the data
-            // source.
-            this.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
+            // source. Only a dirty cell is committed: under Mono a commit validates the cell again.
+            if (this.IsCurrentCellDirty) this.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
         }
 
         private ToolStripStatusLabel tsLabel;
