@@ -1871,7 +1871,7 @@ namespace BMDS20
                     toolModelStripDropDownButton.Text = CMiscellaneous.getObjectArrFromModels(toolStripGroupComboBox.SelectedItem.ToString(), "")[0].ToString();
                 }
 
-                toolStripTestTrendButton.Enabled = toolStripGroupComboBox.Text.Contains("Dichotomous") && !toolStripGroupComboBox.Text.Contains("Nested");
+                toolStripTestTrendButton.Enabled = (toolStripGroupComboBox.Text.Contains("Dichotomous") || toolStripGroupComboBox.Text.Contains("Continuous")) && !toolStripGroupComboBox.Text.Contains("Nested");
 
             }
             else

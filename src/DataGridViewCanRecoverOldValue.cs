@@ -21,6 +21,20 @@ namespace BMDS20
             if (this.IsCurrentCellDirty) this.CommitEdit(DataGridViewDataErrorContexts.CurrentCellChange);
         }
 
+        /// <summary>
+        /// Mono's grid shows no column or header context menus, so a right click shows them here.
+        /// </summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            if (e.Button == MouseButtons.Right && hit.ColumnIndex > -1 && System.Type.GetType("Mono.Runtime") != null)
+            {
+                ContextMenuStrip cms = hit.Type == DataGridViewHitTestType.ColumnHeader ? Columns[hit.ColumnIndex].HeaderCell.ContextMenuStrip : Columns[hit.ColumnIndex].ContextMenuStrip;
+                if (cms != null) cms.Show(this, e.Location);
+            }
+        }
+
         private ToolStripStatusLabel tsLabel;
 
     }

@@ -133,8 +133,8 @@ namespace BMDS20.Tests
             Assert.Equal(0.998650102, TrendTest.normalUpper(-3), 7);
         }
 
-        /// <summary>Answers the next name dialog (varForm) with the names, in order, and saves it.</summary>
-        private static void answerNameDialog(params string[] aNames)
+        /// <summary>Answers the next name dialog (varForm): types the name into its box and saves.</summary>
+        private static void answerNameDialog(string sBox, string sName)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -145,12 +145,9 @@ namespace BMDS20.Tests
                     if (f is varForm && f.Visible)
                     {
                         timer.Stop();
-                        for (int i = 0; i < aNames.Length; i++)
-                        {
-                            TextBox tb = (TextBox)f.Controls.Find("textBox" + (i + 1), true)[0];
-                            tb.Text = aNames[i];
-                            tb.Modified = true;
-                        }
+                        TextBox tb = (TextBox)f.Controls.Find(sBox, true)[0];
+                        tb.Text = sName;
+                        tb.Modified = true;
                         ((Button)f.Controls.Find("saveExitButton", true)[0]).PerformClick();
                         return;
                     }
@@ -164,25 +161,25 @@ namespace BMDS20.Tests
         {
             using (mainForm main = new mainForm())
             {
-                main.Show();
                 DataForm frm = openGrid(main, "Dichotomous", "0 50 1");
                 frm.Show();
                 DataGridViewCanRecoverOldValue grid = getGrid(frm);
                 int nCols = grid.ColumnCount;
                 ContextMenuStrip menu = grid.Columns[0].HeaderCell.ContextMenuStrip;
 
-                // Rename: a right click on the Dose header, then Rename Column (the standard name warning is declined here by renaming a non-standard column).
+                // Rename: a right click on the header of a column with a name of our own (a
+                // standard name asks first), then Rename Column.
                 grid.Columns[1].HeaderText = grid.Columns[1].Name = "Animals";
                 Rectangle rc = grid.GetCellDisplayRectangle(1, -1, false);
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, rc.X + 5, rc.Y + 5, 0) });
-                answerNameDialog("Total N");
+                answerNameDialog("textBox1", "Total N");
                 menu.Items["renameColumnToolStripMenuItem"].PerformClick();
                 Assert.Equal("Total_N", grid.Columns[1].HeaderText);
 
                 // Add Column(s) with "1 Column" picked: the dialog names it.
-                answerNameDialog("Litter");
-                ((ToolStripMenuItem)frm.MainMenuStrip.Items.Find("addColumnsToolStripMenuItem", true)[0]).PerformClick();
+                answerNameDialog("textBox" + (nCols + 1), "Litter");
+                ((ToolStripMenuItem)frm.MainMenuStrip.Items["dataGridToolStripMenuItem"]).DropDownItems["addColumnsToolStripMenuItem"].PerformClick();
                 Assert.Equal(nCols + 1, grid.ColumnCount);
                 Assert.Equal("Litter", grid.Columns[nCols].HeaderText);
                 frm.Dispose();
