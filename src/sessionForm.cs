@@ -1503,11 +1503,11 @@ namespace BMDS20 {
                                 ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["datFullPathCol"].Value.ToString()) > 0) {
                                 ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["endCol"].Value = mRem.getLastValidNameValue("Value");
                             }
-                            CMiscellaneous.setPath4Type(eFileTypes.optFile, OFDlg.FileName.Substring(0, OFDlg.FileName.LastIndexOf("\\")));
+                            CMiscellaneous.setPath4Type(eFileTypes.optFile, Path.GetDirectoryName(OFDlg.FileName));
                         }
                     } else {
                         ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["datFullPathCol"].Value = OFDlg.FileName;
-                        CMiscellaneous.setPath4Type(eFileTypes.daxFile, OFDlg.FileName.Substring(0, OFDlg.FileName.LastIndexOf("\\")));
+                        CMiscellaneous.setPath4Type(eFileTypes.daxFile, Path.GetDirectoryName(OFDlg.FileName));
                     }
                     mrClickedCell.Value = Path.GetFileName(OFDlg.FileName);
                 }
