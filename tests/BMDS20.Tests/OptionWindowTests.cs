@@ -198,6 +198,18 @@ namespace BMDS20.Tests
         }
 
         [Fact]
+        public void ProceedWithADataPathOfSlashesNamesTheOutFileBesideTheData()
+        {
+            string dax = Dax("r.dax", "Dose");
+            CRunParams rp = new CRunParams(eToDo.run, "Logistic", "Dichotomous", dax, null, null);
+            using (optionsFrm f = new optionsFrm(main, ref rp, null))
+            {
+                Assert.StartsWith(dir, f.moModel.OutFile);
+                Assert.EndsWith(".out", f.moModel.OutFile);
+            }
+        }
+
+        [Fact]
         public void ResetToDefaultsInBothWindows()
         {
             string dax = Dax("d.dax", "Dose");
