@@ -1133,7 +1133,7 @@ namespace BMDS20 {
                 mProgressBar.Visible = false;
                 return false;
             }
-            CMiscellaneous.setPath4Type(eFileTypes.ssnFile, msSsnFilePath.Substring(0, msSsnFilePath.LastIndexOf("\\")));
+            CMiscellaneous.setPath4Type(eFileTypes.ssnFile, Path.GetDirectoryName(msSsnFilePath));
             mProgressBar.Visible = false;
             mMainTStripStatusLabel.ForeColor = Color.Black;
             mMainTStripStatusLabel.Text = "Session successfully saved!";
