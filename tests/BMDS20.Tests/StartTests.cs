@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,6 +7,11 @@ namespace BMDS20.Tests
     /// <summary>The start: the main window and the child windows it opens.</summary>
     public class StartTests : Home
     {
+        private static ToolStripMenuItem item(ToolStripMenuItem menu, string sText)
+        {
+            return menu.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == sText);
+        }
+
         [Fact]
         public void MainWindowHoldsTheItemsItsChildrenUse()
         {
@@ -17,6 +23,25 @@ namespace BMDS20.Tests
                 Assert.NotNull(main.toolStrip1.Items["saveToolStripButton"]);
                 main.statusBarToolStripMenuItem.Checked = false;
                 Assert.False(main.statusStrip1.Visible);
+            }
+        }
+
+        [Fact]
+        public void NewMenuOpensASessionAndADatasetOfEachGroup()
+        {
+            using (mainForm main = new mainForm())
+            {
+                main.Show();
+                ToolStripMenuItem menuNew = item((ToolStripMenuItem)main.MainMenuStrip.Items[0], "&New");
+                item(menuNew, "Session").PerformClick();
+                Assert.Single(main.MdiChildren.OfType<sessionForm>());
+
+                ToolStripMenuItem dataset = item(menuNew, "Dataset");
+                Assert.Equal(6, dataset.DropDownItems.Count);
+                item(dataset, "Continuous").PerformClick();
+                DataForm data = main.MdiChildren.OfType<DataForm>().Single();
+                DataGridView grid = (DataGridView)data.Controls.Find("dataGridView1", true)[0];
+                Assert.Equal(CMiscellaneous.getLstGrpHeaders("Continuous")[0], grid.Columns[0].HeaderText);
             }
         }
     }
