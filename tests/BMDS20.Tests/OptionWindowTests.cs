@@ -104,7 +104,7 @@ namespace BMDS20.Tests
         [Fact]
         public void SessionNewOptionFileReachesTheGrid()
         {
-            string dax = Dax("a.dax", "Dose"), opt = Path.Combine(dir, "new.opt");
+            string dax = Dax("new.dax", "Dose"), opt = Path.Combine(dir, "new.opt");
             sessionForm ssn = new sessionForm { MdiParent = main };
             ssn.InitVariables(false);
             DataGridView g = Get<DataGridView>(ssn, "ssnDGridView");
@@ -112,7 +112,7 @@ namespace BMDS20.Tests
             row.Cells["groupCol"].Value = "Dichotomous";
             row.Cells["modelNameCol"].Value = "Logistic";
             row.Cells["datFullPathCol"].Value = dax;
-            row.Cells["dataCol"].Value = "a.dax";
+            row.Cells["dataCol"].Value = "new.dax";
             g.CurrentCell = row.Cells["setCol"];
             typeof(sessionForm).GetField("mrClickedCell", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ssn, row.Cells["setCol"]);
             using (Drive(f =>
