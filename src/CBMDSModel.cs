@@ -220,7 +220,7 @@ namespace BMDS20
                 sbFull.Remove(0, sbFull.Length);
             }
             else mDataFile = sData;
-            mOutFile = sData.Substring(0, sData.LastIndexOf("\\") + 1)
+            mOutFile = sData.Substring(0, sData.LastIndexOfAny(new char[] { '\\', '/' }) + 1)
                        + Path.GetFileNameWithoutExtension(sData) + ".out";
             sbFull.Append(DFilePath);
             mOutFile = DFilePath.Substring(0, DFilePath.LastIndexOfAny(new char[] { '\\', '/' }) + 1)
@@ -816,7 +816,7 @@ namespace BMDS20
                 // This reads OutFile. When IsUseData is false and the output path setting has no
                 // trailing backslash, OutFile reads DFilePath again, but mDFilePath is already set
                 // at this point, so the getter does not recurse.
-                sbName.Append(OutFile.Substring(0, OutFile.LastIndexOf("\\")));
+                sbName.Append(OutFile.Substring(0, OutFile.LastIndexOfAny(new char[] { '\\', '/' })));
                 if (!string.IsNullOrEmpty(mDataFile))
                 {
                     // The data file's directory length is used to cut mDFilePath. If the .(d) path

@@ -1074,7 +1074,7 @@ namespace BMDS20
             // A random file name is used without its extension as the base name. The folder is
             // created if needed, but no file is created here.
             String sFile = sTmp + Path.GetFileNameWithoutExtension(Path.GetRandomFileName());
-            if (sFile.LastIndexOf(".") > -1)
+            if (Path.GetFileName(sFile).LastIndexOf(".") > -1)
             {
                 sFile = sFile.Substring(0, sFile.LastIndexOf("."));
             }

@@ -34,7 +34,7 @@ namespace BMDS20
 
 			try
 			{
-				msPicFile = new string(sPicFile.ToCharArray());
+				msPicFile = new string(sPicFile.Replace('\\', '/').ToCharArray());
 				label1.Text = new string(sLabel.ToCharArray());
 				FileInfo fInfo = new FileInfo(msPicFile);
 

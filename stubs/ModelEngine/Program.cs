@@ -1,7 +1,7 @@
 // Stand-in for the outside model executables named in SysData\Models.xml (one program serves
 // every model): `bmdsmodel <(d) file>` reads the (d) file the model classes write, fits the model
-// named on its first line by maximum likelihood, and writes <base>.out and <base>.002 (for
-// Exponential M<i><base>.002 and, unless grouped, M<i><base>.out) for the plotter.
+// named on its first line by maximum likelihood, and writes <base>.out and, for the plotter,
+// <base>.002 (Exponential: M<i><base>.002 per sub-model, and unless grouped M<i><base>.out).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -205,11 +205,12 @@ namespace BMDS20.Stubs
                 f.Confidence = Conf(bmrLine, 3);
                 f.Run();
                 fits.Add(f);
-                StringBuilder one = grouped ? all : Header(model + " " + m, dataFile, dPath);
-                if (grouped) one.AppendLine("Exponential Model " + m).AppendLine();
-                WriteContinuous(one, f, shown, dat, bmrLine, dir, logNormal);
+                all.AppendLine("Exponential Model " + m).AppendLine();
+                WriteContinuous(all, f, shown, dat, bmrLine, dir, logNormal);
                 if (!grouped)
                 {
+                    StringBuilder one = Header(model + " " + m, dataFile, dPath);
+                    WriteContinuous(one, f, shown, dat, bmrLine, dir, logNormal);
                     WriteLikelihoods(one, new List<Fit> { f });
                     File.WriteAllText(Path.Combine(dir002, "M" + m + name + ".out"), one.ToString());
                 }
