@@ -72,10 +72,11 @@ namespace BMDS20.Stubs
                 BmdNote = "the fitted curve does not reach the BMR within 100 times the highest dose";
                 return;
             }
-            int dep = Dependents.Where(k => !Fixed[k]).DefaultIfEmpty(-1).First();
+            // The profiled parameter must move the curve at the BMD (a saturated term does not).
+            int dep = Dependents.Where(k => !Fixed[k] && Solve(Est, k, 0.99 * Bmd) != null).DefaultIfEmpty(-1).First();
             if (dep < 0)
             {
-                BmdNote = "no free parameter to profile the BMD";
+                BmdNote = "no free parameter moves the fitted curve at the BMD, so it cannot be profiled";
                 return;
             }
             Bmdl = Math.Min(Bmd, Mle.BmdLower(ll, Est, Fixed, LL, dep, (q, d) => Solve(q, dep, d), Bmd,

@@ -49,7 +49,7 @@ namespace BMDS20.Stubs
             double e = Clamp((pMax - p0) / (1 - p0), 0.05, 0.95);
             Fit f = new Fit { Title = name, MaxDose = D };
             Func<double[], double, double> P;
-            bool logModel = baseName.StartsWith("Log") || (baseName == "Logistic" || baseName == "Probit") && opt[4] == 1;
+            bool logModel = baseName == "LogLogistic" || baseName == "LogProbit" || (baseName == "Logistic" || baseName == "Probit") && opt[4] == 1;
             if (baseName == "Gamma" || baseName == "Weibull" || baseName == "Quantal-Linear")
             {
                 double lower = opt[4] > 0 ? opt[4] : 1e-6;
@@ -361,7 +361,7 @@ namespace BMDS20.Stubs
                 double b = P(p, 0, rStar), q = P(p, d, rStar);
                 return (extra ? (q - b) / (1 - b) : q - b) - bmr;
             };
-            f.Dependents = new[] { 1 };
+            f.Dependents = new[] { 1, 2 };
             return f;
         }
 
