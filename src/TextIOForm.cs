@@ -32,17 +32,27 @@ namespace BMDS20
             bInitialized = true;
         }
 
+        /// <summary>
+        /// A read-only text box in a fixed-width font that fills its window: the program's text
+        /// windows show their text in one.
+        /// </summary>
+        internal static TextBox readOnlyTextBox(string sName)
+        {
+            TextBox textBox = new TextBox();
+            textBox.Multiline = true;
+            textBox.ReadOnly = true;
+            textBox.ScrollBars = ScrollBars.Both;
+            textBox.WordWrap = false;
+            textBox.BackColor = SystemColors.Window;
+            textBox.Font = new Font(FontFamily.GenericMonospace, 9F);
+            textBox.Dock = DockStyle.Fill;
+            textBox.Name = sName;
+            return textBox;
+        }
+
         private void InitializeComponent()
         {
-            textBox1 = new TextBox();
-            textBox1.Multiline = true;
-            textBox1.ReadOnly = true;
-            textBox1.ScrollBars = ScrollBars.Both;
-            textBox1.WordWrap = false;
-            textBox1.BackColor = SystemColors.Window;
-            textBox1.Font = new Font(FontFamily.GenericMonospace, 9F);
-            textBox1.Dock = DockStyle.Fill;
-            textBox1.Name = "textBox1";
+            textBox1 = readOnlyTextBox("textBox1");
             ClientSize = new Size(700, 500);
             Controls.Add(textBox1);
             Name = "TextIOForm";

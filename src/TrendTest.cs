@@ -48,15 +48,7 @@ namespace BMDS20
 
         private void InitializeComponent()
         {
-            textBox1 = new TextBox();
-            textBox1.Multiline = true;
-            textBox1.ReadOnly = true;
-            textBox1.ScrollBars = ScrollBars.Both;
-            textBox1.WordWrap = false;
-            textBox1.BackColor = SystemColors.Window;
-            textBox1.Font = new Font(FontFamily.GenericMonospace, 9F);
-            textBox1.Dock = DockStyle.Fill;
-            textBox1.Name = "textBox1";
+            textBox1 = TextIOForm.readOnlyTextBox("textBox1");
             ClientSize = new Size(560, 380);
             Controls.Add(textBox1);
             Name = "TrendTest";

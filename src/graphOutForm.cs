@@ -33,16 +33,8 @@ namespace BMDS20
             tabControl1 = new TabControl();
             outputPage = new TabPage("Output");
             graphPage = new TabPage("Graph");
-            outTextBox = new TextBox();
+            outTextBox = TextIOForm.readOnlyTextBox("outTextBox");
             graphPictureBox = new PictureBox();
-            outTextBox.Name = "outTextBox";
-            outTextBox.Multiline = true;
-            outTextBox.ReadOnly = true;
-            outTextBox.ScrollBars = ScrollBars.Both;
-            outTextBox.WordWrap = false;
-            outTextBox.BackColor = SystemColors.Window;
-            outTextBox.Font = new Font(FontFamily.GenericMonospace, 9F);
-            outTextBox.Dock = DockStyle.Fill;
             graphPictureBox.Name = "graphPictureBox";
             graphPictureBox.Dock = DockStyle.Fill;
             graphPictureBox.SizeMode = PictureBoxSizeMode.Zoom;
