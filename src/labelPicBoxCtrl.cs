@@ -41,9 +41,9 @@ namespace BMDS20
 				if (File.Exists(msPicFile))
 				{
 					// With WaitOnLoad true, LoadAsync loads synchronously, so a bad image throws
-					// here and is caught below. The image loader takes the system's separators.
+					// here and is caught below.
 					this.pictureBox1.WaitOnLoad = true;
-					this.pictureBox1.LoadAsync(msPicFile.Replace('\\', Path.DirectorySeparatorChar));
+					this.pictureBox1.LoadAsync(msPicFile);
 					this.pictureBox1.WaitOnLoad = false;
 				}
 				else
