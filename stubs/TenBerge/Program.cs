@@ -26,21 +26,7 @@ namespace BMDS20.Stubs
         /// <summary>Runs on the (d) file named by the arguments; returns 0, or 1 with a message on stderr.</summary>
         public static int Main(string[] args)
         {
-            try
-            {
-                string dFile = string.Join(" ", args).Trim().Trim('"');
-                if (!File.Exists(dFile) && File.Exists(dFile.Replace('\\', '/'))) dFile = dFile.Replace('\\', '/');
-                if (!File.Exists(dFile)) throw new FileNotFoundException("Input file not found: " + dFile);
-                string outFile = dFile.EndsWith(".(d)") ? dFile.Substring(0, dFile.Length - 4) + ".out"
-                    : Path.ChangeExtension(dFile, ".out");
-                File.WriteAllText(outFile, Run(File.ReadAllLines(dFile), dFile));
-                return 0;
-            }
-            catch (Exception ex)
-            {
-                Console.Error.WriteLine("tenberge: " + ex.Message);
-                return 1;
-            }
+            return DFileRun.RunOnDFile(args, "tenberge", Run);
         }
 
         /// <summary>Cumulative distribution of the chosen model.</summary>
