@@ -489,11 +489,10 @@ namespace BMDS20
                 for (i = 0; i < dataMap.Count - 1; i++)
                 {
                     rowData = dataMap[i.ToString()];
-                    // The loop runs over the full row width but reads through indexList. A row
-                    // wider than indexList throws, and that is reported as a file error.
-                    for (n = 0; n < rowData.Count; n++)
+                    // Only the assigned columns are written, in indexList's order.
+                    for (n = 0; n < indexList.Count; n++)
                     {
-                        if (n == rowData.Count - 1)
+                        if (n == indexList.Count - 1)
                         {
                             sDFile.WriteLine("{0}", rowData[indexList[n]]);
                         }

@@ -10,23 +10,27 @@ namespace BMDS20.Tests
     /// <summary>The ten Berge window (TenBergeFrm), as the data window's Proceed opens it.</summary>
     public class TenBergeTests : Home
     {
-        /// <summary>A concentration x time data grid, as the data window holds it.</summary>
-        private static DataGridViewCanRecoverOldValue grid()
+        /// <summary>
+        /// A concentration x time data grid, as the data window holds it; with bBatch, a last
+        /// column of batch numbers that no choice assigns.
+        /// </summary>
+        private static DataGridViewCanRecoverOldValue grid(bool bBatch)
         {
             ToolStripStatusLabel lbl = new ToolStripStatusLabel();
             DataGridViewCanRecoverOldValue dgv = new DataGridViewCanRecoverOldValue(ref lbl);
             foreach (string h in new[] { "Concentration", "Time", "N", "Incidence" }) dgv.Columns.Add(h, h);
+            if (bBatch) dgv.Columns.Add("Batch", "Batch");
             foreach (string row in new[] { "50 10 20 0", "100 10 20 2", "200 10 20 5", "400 10 20 10", "50 30 20 1", "100 30 20 4",
                 "200 30 20 11", "400 30 20 16", "50 60 20 3", "100 60 20 9", "200 60 20 15", "400 60 20 19" })
             {
-                dgv.Rows.Add(row.Split(' '));
+                dgv.Rows.Add((bBatch ? row + " 7" : row).Split(' '));
             }
             return dgv;
         }
 
-        private static TenBergeFrm open(mainForm main)
+        private static TenBergeFrm open(mainForm main, bool bBatch = false)
         {
-            TenBergeFrm frm = new TenBergeFrm(main, "", grid());
+            TenBergeFrm frm = new TenBergeFrm(main, "", grid(bBatch));
             Assert.True(frm.InitVariables(false));
             return frm;
         }
@@ -87,29 +91,46 @@ namespace BMDS20.Tests
             }
         }
 
-        [Fact]
-        public void RunShowsTheFittedBValues()
+        /// <summary>Runs the window's choices on the grid and returns the (d) file's lines and the B values.</summary>
+        private static double[] run(mainForm main, bool bBatch, out string[] dLines)
         {
-            string sFile = Path.Combine(Home.Folder("TenBergeFrmRun"), "run.xml");
-            using (mainForm main = new mainForm())
-            using (TenBergeFrm frm = open(main))
+            string sFile = Path.Combine(Home.Folder("TenBergeFrmRun" + bBatch), "run.xml");
+            using (TenBergeFrm frm = open(main, bBatch))
             {
                 choose(frm, "Probit");
                 Assert.True(frm.saveTB(sFile));
                 Assert.True(frm.runTB());
                 Assert.Equal("", frm.noticeLabel.Text);
                 Assert.Equal(Path.Combine(Path.GetDirectoryName(sFile), "tbgrun.out"), frm.tenBerge.OutFile.Replace('\\', '/'));
+                dLines = File.ReadAllLines(frm.tenBerge.DFile);
 
                 // The B lines as the Excel plot reads them: the value in 12 columns after "Bn = ".
                 double[] b = File.ReadAllLines(frm.tenBerge.OutFile).Select(s => s.Trim())
                     .Where(s => s.Length > 5 && s[0] == 'B' && s.Substring(2, 3) == " = ")
                     .Select(s => double.Parse(s.Substring(5, 12).Trim(), CultureInfo.InvariantCulture)).ToArray();
-                Assert.Equal(9, b.Length);
-                Assert.True(b[1] > 0 && b[2] > 0);
                 Form shown = main.MdiChildren.Single(f => f is TextIOForm);
                 Assert.Equal(frm.tenBerge.OutFile, shown.Text);
                 Assert.Contains("B1 = ", shown.Controls[0].Text);
                 shown.Dispose();
+                return b;
+            }
+        }
+
+        [Fact]
+        public void RunShowsTheFittedBValuesWhateverColumnsAreLeftUnassigned()
+        {
+            using (mainForm main = new mainForm())
+            {
+                string[] dLines;
+                double[] b = run(main, false, out dLines);
+                Assert.Equal(9, b.Length);
+                Assert.True(b[1] > 0 && b[2] > 0);
+
+                // A Batch column that no choice assigns stays out of the (d) file and the fit.
+                string[] dBatchLines;
+                Assert.Equal(b, run(main, true, out dBatchLines));
+                Assert.Equal(dLines, dBatchLines);
+                Assert.Contains("50 10 20 0", dBatchLines);
             }
         }
     }
