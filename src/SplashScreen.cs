@@ -16,6 +16,7 @@ namespace BMDS20
         private bool currentlyAnimating = false;
         private int nFrameCount;
         private int nNumberOfFrame;
+        private volatile bool bClosing = false;
         private mainForm mMainForm;
 
         public SplashScreen(mainForm mForm)
@@ -61,17 +62,20 @@ namespace BMDS20
             {
                 Invalidate();
             }
-            else if (nFrameCount == nNumberOfFrame)
+            else if (!bClosing)
             {
-                // Frame changes arrive on the animator's thread: the splash is stopped and closed
-                // once, on the window's thread.
-                nFrameCount++;
+                // Frame changes arrive on the animator's thread: at or past the limit, the splash
+                // is stopped and closed once, on the window's thread.
+                bClosing = true;
                 BeginInvoke(new MethodInvoker(delegate { StopAnimate(); this.Close(); }));
             }
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
+            // Once the close is asked, StopAnimate may have disposed the image: nothing is drawn.
+            if (bClosing)
+                return;
             AnimateImage();
             ImageAnimator.UpdateFrames();
             e.Graphics.DrawImage(animatedImage, new Point(0, 0));
