@@ -253,7 +253,7 @@ namespace BMDS20
                 openFile.InitialDirectory = CMiscellaneous.getPath4Type(eFileTypes.daxFile);
 
                 if (openFile.ShowDialog() == DialogResult.OK)
-                { sDataFile = openFile.FileName; }
+                { sDataFile = openFile.FileName; this.Text = sDataFile; }
                 else
                 { return false; }
             }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace BMDS20
@@ -34,6 +36,37 @@ namespace BMDS20
                 ContextMenuStrip cms = hit.Type == DataGridViewHitTestType.ColumnHeader ? Columns[hit.ColumnIndex].HeaderCell.ContextMenuStrip : Columns[hit.ColumnIndex].ContextMenuStrip;
                 if (cms != null) cms.Show(this, e.Location);
             }
+        }
+
+        /// <summary>
+        /// Mono's grid sorts a column as text and raises no SortCompare, so on Mono the rows are
+        /// put again in the order that SortCompare gives, as .NET's sort does: its result counts
+        /// when Handled and is reversed for a descending sort. An insertion sort, as SortCompare
+        /// may answer inconsistently, which Array.Sort refuses.
+        /// </summary>
+        public override void Sort(DataGridViewColumn dataGridViewColumn, ListSortDirection direction)
+        {
+            base.Sort(dataGridViewColumn, direction);
+            if (System.Type.GetType("Mono.Runtime") == null || Rows.Count == 0)
+                return;
+            System.Func<DataGridViewRow, DataGridViewRow, int> compare = (r1, r2) =>
+            {
+                DataGridViewSortCompareEventArgs e = new DataGridViewSortCompareEventArgs(dataGridViewColumn,
+                    r1.Cells[dataGridViewColumn.Index].Value, r2.Cells[dataGridViewColumn.Index].Value, r1.Index, r2.Index);
+                OnSortCompare(e);
+                int n = e.Handled ? e.SortResult : string.Compare(System.Convert.ToString(e.CellValue1), System.Convert.ToString(e.CellValue2));
+                return direction == ListSortDirection.Ascending ? n : -n;
+            };
+            List<DataGridViewRow> rows = new List<DataGridViewRow>();
+            foreach (DataGridViewRow row in Rows)
+            {
+                int i = rows.Count;
+                while (i > 0 && compare(rows[i - 1], row) > 0) i--;
+                rows.Insert(i, row);
+            }
+            Rows.Clear();
+            Rows.AddRange(rows.ToArray());
+            OnSorted(System.EventArgs.Empty);
         }
 
         private ToolStripStatusLabel tsLabel;

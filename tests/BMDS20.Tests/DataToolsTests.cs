@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
@@ -169,6 +170,29 @@ namespace BMDS20.Tests
                 ((ToolStripMenuItem)frm.MainMenuStrip.Items["dataGridToolStripMenuItem"]).DropDownItems["addColumnsToolStripMenuItem"].PerformClick();
                 Assert.Equal(nCols + 1, grid.ColumnCount);
                 Assert.Equal("Litter", grid.Columns[nCols].HeaderText);
+                frm.Dispose();
+            }
+        }
+
+        /// <summary>A click on the Dose header sorts whole rows by number, then the other way.</summary>
+        [Fact]
+        public void HeaderClickSortsRowsNumerically()
+        {
+            using (mainForm main = new mainForm())
+            {
+                DataForm frm = openGrid(main, "Dichotomous", "0 50 1", "10 40 4", "150 50 20", "25 50 5", "400 50 30", "50 50 9");
+                frm.Show();
+                DataGridViewCanRecoverOldValue grid = getGrid(frm);
+                MethodInfo click = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                Func<string> rows = () => string.Join(",", new[] { 0, 1, 2, 3, 4, 5 }.Select(r => grid.Rows[r].Cells[0].Value + " " + grid.Rows[r].Cells[1].Value));
+
+                click.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                Assert.Equal("0 50,10 40,25 50,50 50,150 50,400 50", rows());
+                Assert.Equal("1", grid.Rows[0].HeaderCell.Value);
+
+                click.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                Assert.Equal("400 50,150 50,50 50,25 50,10 40,0 50", rows());
+                Assert.Equal("", grid.Rows[6].Cells[0].Value);
                 frm.Dispose();
             }
         }
