@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using BMDS20.Properties;
 
@@ -58,6 +59,14 @@ namespace BMDS20
                 new ToolStripMenuItem("Print") { Enabled = false },
                 new ToolStripSeparator(),
                 new ToolStripMenuItem("E&xit", null, exitToolStripMenuItem_Click)});
+            // Mono's merge drops a submenu's Replace items and never gives back what they replaced:
+            // on Mono the File menu takes the active child's File items as it opens.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                ToolStripItem[] aOwnItems = fileToolStripMenuItem.DropDownItems.Cast<ToolStripItem>().ToArray();
+                fileToolStripMenuItem.DropDown.AllowMerge = false;
+                fileToolStripMenuItem.DropDownOpening += delegate { mergeFileMenu(fileToolStripMenuItem, aOwnItems); };
+            }
             ToolStripMenuItem editToolStripMenuItem = new ToolStripMenuItem("&Edit");
             statusBarToolStripMenuItem = new ToolStripMenuItem("&Status Bar");
             statusBarToolStripMenuItem.Name = "statusBarToolStripMenuItem";
@@ -124,6 +133,35 @@ namespace BMDS20
             SplashScreen splash = new SplashScreen(this);
             splash.Location = new Point(Left + (Width - splash.Width) / 2, Top + (Height - splash.Height) / 2);
             splash.Show(this);
+        }
+
+        /// <summary>
+        /// Mono only: the File menu gets its own items again, then the active child's File items
+        /// as .NET merges them: a Replace item takes the place of the item of its text, an Insert
+        /// item stands at its MergeIndex. Each stands in as an item that clicks the child's.
+        /// </summary>
+        private void mergeFileMenu(ToolStripMenuItem file, ToolStripItem[] aOwnItems)
+        {
+            file.DropDownItems.Clear();
+            file.DropDownItems.AddRange(aOwnItems);
+            MenuStrip childMenu = ActiveMdiChild == null ? null : ActiveMdiChild.MainMenuStrip;
+            if (childMenu == null || !childMenu.AllowMerge)
+                return;
+            foreach (ToolStripMenuItem childFile in childMenu.Items.OfType<ToolStripMenuItem>().Where(i => i.Text == file.Text))
+            {
+                foreach (ToolStripItem item in childFile.DropDownItems)
+                {
+                    ToolStripItem proxy = new ToolStripMenuItem(item.Text, item.Image, delegate { item.PerformClick(); }) { Enabled = item.Enabled };
+                    ToolStripItem match = file.DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text == item.Text);
+                    if (item.MergeAction == MergeAction.Replace && match != null)
+                    {
+                        file.DropDownItems.Insert(file.DropDownItems.IndexOf(match), proxy);
+                        file.DropDownItems.Remove(match);
+                    }
+                    else if (item.MergeAction == MergeAction.Insert && item.MergeIndex > -1)
+                        file.DropDownItems.Insert(Math.Min(item.MergeIndex, file.DropDownItems.Count), proxy);
+                }
+            }
         }
 
         private void mainForm_FormClosed(object sender, FormClosedEventArgs e)

@@ -308,14 +308,13 @@ namespace BMDS20 {
         }
 
         /// <summary>
-        /// Runs on the UI thread after doProcess. errString carries the validation abort and
-        /// returns before the clean-up and the button re-enable below.
+        /// Runs on the UI thread after doProcess. errString carries the validation abort, which
+        /// still reaches the clean-up and the button re-enable below.
         /// </summary>
         void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
                 if (!string.IsNullOrEmpty(errString)) {
                     MessageBox.Show(errString, "Aborted");
                     errString = "";
-                    return;
                 } else if (e.Error != null) {
                     MessageBox.Show("Problem encountered executing model run(s).", "Problem",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1386,10 +1385,9 @@ namespace BMDS20 {
             sfDialog.DefaultExt = "out";
             sfDialog.Filter = "Out file (*.out)|*.out";
             sfDialog.InitialDirectory = ssnDGridView.Rows[mrClickedCell.RowIndex].Cells["datFullPathCol"].Value.ToString();
-            // The data full path is cut at its last backslash so that the dialog opens in the data
-            // folder.
-            if(sfDialog.InitialDirectory.LastIndexOf("\\") > -1)
-                sfDialog.InitialDirectory = sfDialog.InitialDirectory.Substring(0, sfDialog.InitialDirectory.LastIndexOf("\\"));
+            // The dialog opens in the data file's folder.
+            if (!string.IsNullOrEmpty(sfDialog.InitialDirectory))
+                sfDialog.InitialDirectory = Path.GetDirectoryName(sfDialog.InitialDirectory);
             if (string.IsNullOrEmpty(sfDialog.InitialDirectory))
                 sfDialog.InitialDirectory =
                     CMiscellaneous.getPath4Type(eFileTypes.daxFile);

@@ -67,6 +67,40 @@ namespace BMDS20.Tests
         }
 
         [Fact]
+        public void AbortedRunLeavesTheSessionWindowUsable()
+        {
+            using (mainForm main = new mainForm())
+            {
+                main.Show();
+                string sDir = Folder("OutputWindowAbort");
+                sessionForm ssn = openSession(main, sDir);
+                typeof(sessionForm).GetMethod("addNewRecord", Private, null, new[] { typeof(int) }, null).Invoke(ssn, new object[] { 1 });
+                // A second row with the first row's out file.
+                ((DataGridView)ssn.Controls.Find("ssnDGridView", true)[0]).Rows[1].Cells["outFullPathCol"].Value = Path.Combine(sDir, "logistic.out");
+                string sAborted = null;
+                Timer answer = new Timer { Interval = 200 };
+                answer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Aborted");
+                    if (box != null) { sAborted = box.Text; box.Close(); }
+                };
+                answer.Start();
+                Button run = (Button)ssn.Controls.Find("runButton", true)[0];
+                run.PerformClick();
+                Stopwatch watch = Stopwatch.StartNew();
+                while ((sAborted == null || run.Text != "Run") && watch.Elapsed.TotalSeconds < 60)
+                    Application.DoEvents();
+                answer.Dispose();
+
+                Assert.Equal("Aborted", sAborted);
+                Assert.Equal("Run", run.Text);
+                Assert.True(ssn.Controls.Find("saveButton", true)[0].Enabled && ssn.Controls.Find("saveAsButton", true)[0].Enabled);
+                Assert.True(ssn.Controls.Find("closeButton", true)[0].Enabled && ssn.ControlBox);
+                Assert.False(File.Exists(Path.Combine(sDir, "logistic.out")));
+            }
+        }
+
+        [Fact]
         public void DisplayModelInputFileShowsTheInputFileOfTheRow()
         {
             using (mainForm main = new mainForm())

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -23,6 +24,40 @@ namespace BMDS20.Tests
                 Assert.NotNull(main.toolStrip1.Items["saveToolStripButton"]);
                 main.statusBarToolStripMenuItem.Checked = false;
                 Assert.False(main.statusStrip1.Visible);
+            }
+        }
+
+        /// <summary>The File menu as it opens.</summary>
+        private static string fileMenu(ToolStripMenuItem file)
+        {
+            file.ShowDropDown();
+            string s = string.Join("|", file.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+            file.HideDropDown();
+            return s;
+        }
+
+        [Fact]
+        public void FileMenuHoldsTheSessionItemsWhileTheSessionIsOpen()
+        {
+            using (mainForm main = new mainForm())
+            {
+                main.Show();
+                ToolStripMenuItem file = (ToolStripMenuItem)main.MainMenuStrip.Items[0];
+                string sOwn = fileMenu(file);
+                item(item(file, "&New"), "Session").PerformClick();
+                sessionForm ssn = main.MdiChildren.OfType<sessionForm>().Single();
+                Assert.Equal("&New|&Open|Save Session|Save Session As...|Close Session||Application Configuration...|Default File Locations...|Print|Print Setup|Print Preview||E&xit", fileMenu(file));
+
+                // Save Session saves the session's file.
+                string sFile = System.IO.Path.Combine(Folder("StartSave"), "saved.ssn");
+                typeof(sessionForm).GetField("msSsnFilePath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ssn, sFile);
+                typeof(sessionForm).GetField("mbNewSession", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ssn, false);
+                file.ShowDropDown();
+                item(file, "Save Session").PerformClick();
+                Assert.Contains("<BMDSDataSession>", System.IO.File.ReadAllText(sFile));
+
+                ssn.Close();
+                Assert.Equal(sOwn, fileMenu(file));
             }
         }
 
