@@ -57,15 +57,16 @@ namespace BMDS20
 
         private void OnFrameChanged(object o, EventArgs e)
         {
-            // Each frame change asks for a repaint until the limit is reached.
+            // Frame changes arrive on the animator's thread: each asks, on the window's thread,
+            // for a repaint until the limit is reached.
             if (nFrameCount < nNumberOfFrame)
             {
-                Invalidate();
+                BeginInvoke(new MethodInvoker(Invalidate));
             }
             else if (!bClosing)
             {
-                // Frame changes arrive on the animator's thread: at or past the limit, the splash
-                // is stopped and closed once, on the window's thread.
+                // At or past the limit, the splash is stopped and closed once, on the window's
+                // thread.
                 bClosing = true;
                 BeginInvoke(new MethodInvoker(delegate { StopAnimate(); this.Close(); }));
             }
