@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 
 namespace BMDS20
 {
@@ -103,7 +104,7 @@ namespace BMDS20
 
             sdgetName = fname;
 
-            if (ndec == 0)
+            if (ndec > 0)
                 ndigits = ndec;
             if (max_comp > 0)
                 maxcomp = max_comp;
@@ -265,14 +266,13 @@ namespace BMDS20
             if (nnames[level] > 0)
                 sw.Write(",");
 
-            // This check is not chained to the ones below, so a null type also reaches the final
-            // else branch, and a numeric value is then written a second time.
+            // A null type is written as a quoted string and does not reach the branches below.
             if (sType == null)
                 sw.WriteLine("{0}=\"{1}\"", newname, value);
 
             // Empty strings and booleans are written as the quoted text "na" and not as R's NA, so
             // the value remains a character string in R.
-            if (sType == "String" || sType == "Boolean")
+            else if (sType == "String" || sType == "Boolean")
                 sw.WriteLine("{0}=\"{1}\"", newname, string.IsNullOrEmpty(value) ? "na" : value);
 
             else if (sType == "Int")
@@ -281,17 +281,21 @@ namespace BMDS20
 
                 if (int.TryParse(value, out retval))
                     sw.WriteLine("{0}={1}", newname, retval);
+                else
+                    sw.WriteLine("{0}={1}", newname, nachar);
             }
             else
             {
                 double retval;
-                // A value that does not parse writes nothing at all. The comma and the registered
-                // name remain, leaving the element list and .Names out of step.
+                // A value that does not parse is written as NA, keeping the element list and
+                // .Names in step.
                 if (double.TryParse(value, out retval))
                 {
                     retval = Math.Round(retval, ndigits);
-                    sw.WriteLine("{0}={1}", newname, retval);
+                    sw.WriteLine("{0}={1}", newname, retval.ToString(CultureInfo.InvariantCulture));
                 }
+                else
+                    sw.WriteLine("{0}={1}", newname, nachar);
             }
         }
 
@@ -311,7 +315,7 @@ namespace BMDS20
             if (sType == null)
                 sw.WriteLine("{0}=\"{1}\"", newname, value);
 
-            if (sType == "String")
+            else if (sType == "String")
                 sw.WriteLine("{0}=\"{1}\"", newname, value);
 
             else if (sType == "Boolean")
@@ -323,6 +327,8 @@ namespace BMDS20
 
                 if (int.TryParse(value, out retval))
                     sw.WriteLine("{0}={1}", newname, retval);
+                else
+                    sw.WriteLine("{0}={1}", newname, nachar);
             }
             else
             {
@@ -331,8 +337,10 @@ namespace BMDS20
                 if (double.TryParse(value, out retval))
                 {
                     retval = Math.Round(retval, ndigits);
-                    sw.WriteLine("{0}={1}", newname, retval);
+                    sw.WriteLine("{0}={1}", newname, retval.ToString(CultureInfo.InvariantCulture));
                 }
+                else
+                    sw.WriteLine("{0}={1}", newname, nachar);
             }
 
             sw.WriteLine("),");
@@ -399,7 +407,7 @@ namespace BMDS20
                 else if (spec.Contains("%d"))
                     sw.Write("{0}", paItem[2]);
                 else if (spec.Contains("%f"))
-                    sw.Write(((double)paItem[2]).ToString(float_fmt));
+                    sw.Write(((double)paItem[2]).ToString(float_fmt, CultureInfo.InvariantCulture));
                 else
                 {
                     throw new Exception("Error in type specification calling WRT_R_ITEM\n");
@@ -459,16 +467,16 @@ namespace BMDS20
 
                 sw.WriteLine(string.Format("{0}=structure(c(", newname));
 
-                // The values are written row by row, but R fills a matrix column by column using
-                // .Dim. With nrow 2 and ncol 3, the element matrix[0,1] lands at R position [2,1].
-                for (i = 0; i < nrow; i++)
+                // The values are written column by column, as R fills a matrix column by column
+                // using .Dim.
+                for (j = 0; j < ncol; j++)
                 {
-                    for (j = 0; j < ncol; j++)
+                    for (i = 0; i < nrow; i++)
                     {
                         if (missing && NA_mask != null && (bool)NA_mask[i,j]) 
                             sw.Write("{0}", nachar);
                         else if (mtype == "real")
-                            sw.Write(((double)matrix[i,j]).ToString(float_fmt));
+                            sw.Write(((double)matrix[i,j]).ToString(float_fmt, CultureInfo.InvariantCulture));
                         else
                             sw.Write("{0}", (int)matrix[i,j]);
                         // The last cell closes c( with "),". With nrow or ncol at zero no cells
@@ -599,7 +607,7 @@ namespace BMDS20
                         switch (atype)
                         {
                             case "real":
-                                sw.Write(((double)valObj[i]).ToString(float_fmt));
+                                sw.Write(((double)valObj[i]).ToString(float_fmt, CultureInfo.InvariantCulture));
                                 break;
 
                             case "char":
