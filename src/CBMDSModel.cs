@@ -57,20 +57,26 @@ namespace BMDS20
         {
         }
         /// <summary>
-        /// The finalizer deletes only paths whose lowercased text contains "tmp", so files at
+        /// The finalizer deletes only files whose lowercased file name contains "tmp", so files at
         /// final, user-visible names are left alone. It runs on the finalizer thread at an
-        /// unpredictable time, and any IO exception thrown here escapes the finalizer.
+        /// unpredictable time, and any exception thrown here is swallowed.
         /// </summary>
         ~CBMDSModel()
         {
-            if (!string.IsNullOrEmpty(mDFilePath) && mDFilePath.ToLower().Contains("tmp") && File.Exists(mDFilePath))
-                File.Delete(mDFilePath);
-            if (!string.IsNullOrEmpty(mGraphFile) && mGraphFile.ToLower().Contains("tmp") && File.Exists(mGraphFile))
-                File.Delete(mGraphFile);
-            if (!string.IsNullOrEmpty(mFile002) && mFile002.ToLower().Contains("tmp") && File.Exists(mFile002))
-                File.Delete(mFile002);
-            if (!string.IsNullOrEmpty(mPltFile) && mPltFile.ToLower().Contains("tmp") && File.Exists(mPltFile))
-                File.Delete(mPltFile);
+            try
+            {
+                if (!string.IsNullOrEmpty(mDFilePath) && Path.GetFileName(mDFilePath).ToLower().Contains("tmp") && File.Exists(mDFilePath))
+                    File.Delete(mDFilePath);
+                if (!string.IsNullOrEmpty(mGraphFile) && Path.GetFileName(mGraphFile).ToLower().Contains("tmp") && File.Exists(mGraphFile))
+                    File.Delete(mGraphFile);
+                if (!string.IsNullOrEmpty(mFile002) && Path.GetFileName(mFile002).ToLower().Contains("tmp") && File.Exists(mFile002))
+                    File.Delete(mFile002);
+                if (!string.IsNullOrEmpty(mPltFile) && Path.GetFileName(mPltFile).ToLower().Contains("tmp") && File.Exists(mPltFile))
+                    File.Delete(mPltFile);
+            }
+            catch (Exception)
+            {
+            }
         }
 #pragma warning disable 
         public override bool Equals(object obj)
@@ -1035,10 +1041,10 @@ namespace BMDS20
                             return bRes;
                         }
                     }
-                    // The aCol, aStandard and aAdv arrays are checked only when the XML data file
+                    // The aCol and aStandard arrays are checked only when the XML data file
                     // loaded. With an in-memory data map, empty default tables are allowed
-                    // through.
-                    if (bDataFileNeeded && (aCol[0, 0] == null || aStandard[0, 0] == null || aAdv[0, 0] == null))
+                    // through. The advanced table may be empty for any model.
+                    if (bDataFileNeeded && (aCol[0, 0] == null || aStandard[0, 0] == null))
                     {
                         if (errLog != null)
                             errLog.WriteString(string.Format("Error opening {0} or \nmodel executable does not exist.", SettingFile));
