@@ -63,7 +63,7 @@ namespace BMDS20
             bool bRval = true;
             int modelCount = 0, iPolyOffset = 0;
 
-            if (this.xDocDataFile == null)
+            if (this.xDocDataFile == null && !String.IsNullOrEmpty(DataFile))
             {
                 this.xDocDataFile = new XmlDocument();
                 this.xDocDataFile.Load(DataFile);
