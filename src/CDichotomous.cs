@@ -101,6 +101,7 @@ namespace BMDS20
                 //DAX
                 if (xDocDataFile == null)
                 {
+                    xDocDataFile = new XmlDocument();
                     xDocDataFile.Load(DataFile);
                 }
                 loadXmlOptionDoc();
@@ -492,7 +493,7 @@ namespace BMDS20
                                     String.IsNullOrEmpty(getVarValue("PPOS")) ? getVarValue("INCD") : getVarValue("PPOS")};
 
             bool bLevelPpos = String.IsNullOrEmpty(getVarValue("PPOS"));
-			if (xDocDataFile == null) {xDocDataFile.Load(DataFile);}
+			if (xDocDataFile == null) {xDocDataFile = new XmlDocument(); xDocDataFile.Load(DataFile);}
 
             int nIndex, nLevel, nRow, jj;
             XmlNodeList xDataRows;
@@ -639,7 +640,7 @@ namespace BMDS20
             if (!bFromMem)
             {
                 //DAX
-                if (xDocDataFile == null) { xDocDataFile.Load(DataFile); }
+                if (xDocDataFile == null) { xDocDataFile = new XmlDocument(); xDocDataFile.Load(DataFile); }
                 XmlElement evRoot = xDocDataFile.DocumentElement;
                 xDataRows = evRoot.GetElementsByTagName("Datarows");
                 if (xDataRows == null) { return;}
@@ -699,6 +700,7 @@ namespace BMDS20
                                 break;
                             case 1:
                                 if (bFromMem) { aDouble[nRow, 3] = lVal[kk];}
+                                nIndex = 3;
                                 break;
                             case 2:
                                 if (bLevelPpos)
