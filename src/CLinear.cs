@@ -55,6 +55,7 @@ namespace BMDS20 {
         public CLinear(String sDataFile, String sSetFile) 
         {
             // SettingFile and DataFile are both set before readDax2Datamap is called.
+            ModelName = "Linear";
             SettingFile = sSetFile;
             DataFile = sDataFile;
             if ( dataMap == null || dataMap.Count == 0 ) 
