@@ -50,6 +50,7 @@ namespace BMDS20
             bool bFileWritten = true;
             if (xDocDataFile == null)
             {
+                xDocDataFile = new XmlDocument();
                 xDocDataFile.Load(DataFile);
             }
             loadXmlOptionDoc();
@@ -355,6 +356,7 @@ namespace BMDS20
             {
                 if (xDocDataFile == null)
                 {
+                    xDocDataFile = new XmlDocument();
                     xDocDataFile.Load(DataFile);
                 }
                 xRoot = xDocDataFile.DocumentElement;
@@ -449,6 +451,7 @@ namespace BMDS20
             arrColAssign[3] = getVarValue("LITC");
             if (xDocDataFile == null)
             {
+                xDocDataFile = new XmlDocument();
                 xDocDataFile.Load(DataFile);
             }
   
