@@ -227,7 +227,7 @@ namespace BMDS20 {
          }
          // Every mode except read works on a copy of the shared store in Reminder.xml. The changed
          // document is then saved back over the shared store, so a failed pass leaves the store
-         // untouched.
+         // untouched. An option file is edited and saved in place instead.
          if (me != remind.read) {
             sTmp = CMiscellaneous.getBMDS_HOME() + @"Sysdata\Reminder.xml";
          } else {
@@ -238,7 +238,7 @@ namespace BMDS20 {
              sTmp = OptionFile;
          }
 
-         if (me != remind.read) {
+         if (me != remind.read && !useLocalXML) {
             FileInfo fi = new FileInfo(sTmp);
             if (fi.Exists) fi.Delete();
             FileInfo fm = new FileInfo(xmlRemFile);
@@ -274,9 +274,11 @@ namespace BMDS20 {
                if (me == remind.write) {
                   XPathNavigator nvIn = e.Current.Clone();
                   // The iterator has not moved yet, so Current is still the DataFile node itself,
-                  // and its FileName attribute is rewritten here.
-                  nvIn.MoveToAttribute("FileName", string.Empty);
-                  nvIn.SetValue(Path.GetFileName(dataFile));
+                  // and its FileName attribute is rewritten (or added) here.
+                  if (nvIn.MoveToAttribute("FileName", string.Empty))
+                     nvIn.SetValue(Path.GetFileName(dataFile));
+                  else
+                     nvIn.CreateAttribute("", "FileName", "", Path.GetFileName(dataFile));
                }
                XPathNavigator nv;
                while (e.MoveNext()) {
@@ -315,7 +317,7 @@ namespace BMDS20 {
             if (me == remind.save || me == remind.append || me == remind.write) {
                try {
                   doc.PreserveWhitespace = true;
-                  XmlTextWriter tw = new XmlTextWriter(xmlRemFile, null);
+                  XmlTextWriter tw = new XmlTextWriter(useLocalXML ? OptionFile : xmlRemFile, null);
                   tw.Formatting = Formatting.Indented;
                   tw.Indentation = 1;
                   tw.IndentChar = '\t';
