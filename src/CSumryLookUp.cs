@@ -180,7 +180,7 @@ namespace BMDS20
         {
             if (this.arrNameLookUp.ContainsKey(CMiscellaneous.massageLine(sCaption).Replace("~", " ")))
             {
-                return this.arrNameLookUp[sCaption];
+                return this.arrNameLookUp[CMiscellaneous.massageLine(sCaption).Replace("~", " ")];
             }
             else
             {
