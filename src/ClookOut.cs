@@ -64,9 +64,9 @@ namespace BMDS20
                                 cVar.Marks = theElemVar.GetAttribute("SMark");
                                 if (!adOutVar.ContainsKey(cVar.CodeName))
                                     adOutVar.Add(cVar.CodeName, cVar);
-                                // A duplicate description within the file throws ArgumentException
-                                // from Add, which the XmlException handler does not catch.
-                                if (!bLookUpVarInit)
+                                // A duplicate description within the file keeps the first code
+                                // stored for it.
+                                if (!bLookUpVarInit && !adLookUp.ContainsKey(sDesc))
                                     //the adLookUp is a lookup dictionary where Key = Variable descriptions and Value = Variable code
                                     adLookUp.Add(sDesc, cVar.CodeName);
                             }
