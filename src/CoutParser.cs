@@ -315,9 +315,9 @@ namespace BMDS20
                     //Table or other data structure
                     else if (oln.Length > 2)
                     {
-                        // Lines with more than nine fields are skipped. regexArr only holds five
+                        // Lines with more than five fields are skipped. regexArr only holds five
                         // name and value pairs.
-                        if (oln.Length > 9)
+                        if (oln.Length > regexArr.GetLength(0))
                             continue;
 
                         int h = 0;
@@ -372,7 +372,7 @@ namespace BMDS20
 							
                             if (!String.IsNullOrEmpty(sModHolderKey.ToString()))
                             {
-								if (String.IsNullOrEmpty(adOutVar[sModHolderKey.ToString()].Value))
+								if (String.IsNullOrEmpty(adOutVar[sModHolderKey.ToString()].Value) && regexArr[h, (int)eReg.value] != null)
 								{
 									adOutVar[sModHolderKey.ToString()].Value = regexArr[h, (int)eReg.value].Trim();
 									nCNTRow += 1;
