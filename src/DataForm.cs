@@ -910,9 +910,9 @@ namespace BMDS20
                         for (int nlcol2 = 0; nlcol2 <= nlcol; nlcol2++)
                         {
                             cell = dataGridView1.Rows[nrow].Cells[nlcol2];
-                            // Cell values are written unescaped. Text containing '<' or '&' gives
-                            // a file that XmlDocument.Load cannot read back.
-                            sw.WriteLine("\t\t<{0}>{1}</{0}>", cell.OwningColumn.Name.Trim(), cell.Value);
+                            // Cell values are escaped so that XmlDocument.Load can read the file
+                            // back.
+                            sw.WriteLine("\t\t<{0}>{1}</{0}>", cell.OwningColumn.Name.Trim(), System.Security.SecurityElement.Escape(Convert.ToString(cell.Value)));
                         }
                         sw.WriteLine("\t</Datarows>");
                     }
@@ -988,12 +988,12 @@ namespace BMDS20
             if (mbNewData)
             {
                 //user already closed dataForm and the dataset has no data entry (unchanged)
-                if (sDataFile.ToUpper() == "UNTITLED.DAX" && !mbDataChanged)
+                if (sDataFile.ToUpper() == "UNTITLEDDATA.DAX" && !mbDataChanged)
                     sDataFile = "";
             }
 
             //only proceed if user did not closed yet
-            if (!string.IsNullOrEmpty(sDataFile))
+            if (!string.IsNullOrEmpty(sDataFile) || !string.IsNullOrEmpty(sDataGroup))
             {
                 //prompt if data has changed
                 if (mbDataChanged)
@@ -1005,7 +1005,7 @@ namespace BMDS20
                     }
                     else if (dr == DialogResult.Yes)
                     {
-                        if (sDataFile.ToUpper() == "UNTITLED.DAX")
+                        if (string.IsNullOrEmpty(sDataFile) || Path.GetFileName(sDataFile).ToUpper() == "UNTITLEDDATA.DAX")
                         {
                             saveDataAsToolStripMenuItem_Click(sender, e);
                             // The Save As handler reports a failed save only through bCancel, so
@@ -1288,7 +1288,7 @@ namespace BMDS20
         /// Replaces the grid with a delimited file. The first line gives the column names and every
         /// later line is a row. Tab, comma and space all act as delimiters, whichever import is
         /// chosen. After loading, the grid is padded to the default size with blank cells.
-        /// mbDataChanged reflects only whether the import succeeded.
+        /// A successful import sets mbDataChanged.
         /// Given trData (the Excel import's sheet as text), it reads that instead of asking for a file.
         /// </summary>
         private bool importTextFile(OpenFileDialog op, TextReader trData = null)
@@ -1385,7 +1385,7 @@ namespace BMDS20
                 catch (Exception exc)
                 { MessageBox.Show(exc.Message, exc.Source); }
             }
-            mbDataChanged = success;
+            mbDataChanged = mbDataChanged || success;
             return success;
         }
 
@@ -1471,16 +1471,15 @@ namespace BMDS20
             bool? rowRtCellEmpty2 = null;
 
             int ncol = -1;
-            rowCurCellEmpty1 = string.IsNullOrEmpty(e.CellValue1.ToString());
-            rowCurCellEmpty2 = string.IsNullOrEmpty(e.CellValue2.ToString());
+            rowCurCellEmpty1 = string.IsNullOrEmpty(Convert.ToString(e.CellValue1));
+            rowCurCellEmpty2 = string.IsNullOrEmpty(Convert.ToString(e.CellValue2));
             int index = e.Column.Index;
             //1. find the first row whose cell in the sorted column is empty
             int i = 0;
-            // Scans only the first NDEFAULTROWS rows, so the grid must hold at least that many
-            // rows, and every Value must be non-null, or ToString throws.
-            for (i = 0; i < NDEFAULTROWS; i++)
+            // Scans at most the first NDEFAULTROWS rows; a null Value counts as empty.
+            for (i = 0; i < NDEFAULTROWS && i < dataGridView1.RowCount; i++)
             {
-                if (string.IsNullOrEmpty(dataGridView1.Rows[i].Cells[index].Value.ToString()))
+                if (string.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[i].Cells[index].Value)))
                 { ncol = i; break; }
             }
 
@@ -1488,10 +1487,10 @@ namespace BMDS20
             List<int> ndataRow = new List<int>();
 
             // Uses the first empty row found above. If no empty row exists, ncol stays -1 and
-            // Rows[-1] throws.
-            for (i = 0; i < NDEFAULTCOLS; i++)
+            // this search is skipped.
+            for (i = 0; ncol != -1 && i < NDEFAULTCOLS; i++)
             {
-                if (!string.IsNullOrEmpty(dataGridView1.Rows[ncol].Cells[i].Value.ToString()) && i != index)
+                if (!string.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[ncol].Cells[i].Value)) && i != index)
                 {
                     this.nNextCol = i;
                     break;
@@ -1512,16 +1511,16 @@ namespace BMDS20
             {
                 if (index > 0)
                 {
-                    rowLfCellEmpty1 = string.IsNullOrEmpty(dataGridView1.Rows[e.RowIndex1].Cells[index - 1].Value.ToString());
-                    rowLfCellEmpty2 = string.IsNullOrEmpty(dataGridView1.Rows[e.RowIndex2].Cells[index - 1].Value.ToString());
+                    rowLfCellEmpty1 = string.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[e.RowIndex1].Cells[index - 1].Value));
+                    rowLfCellEmpty2 = string.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[e.RowIndex2].Cells[index - 1].Value));
                 }
                 // Right neighbours exist only within NDEFAULTCOLS. For the last default column the
                 // right flags stay null, which sends the empty-cell logic below into the
                 // partial-neighbour branch.
                 if (index + 1 < NDEFAULTCOLS)
                 {
-                    rowRtCellEmpty1 = string.IsNullOrEmpty(dataGridView1.Rows[e.RowIndex1].Cells[index + 1].Value.ToString());
-                    rowRtCellEmpty2 = string.IsNullOrEmpty(dataGridView1.Rows[e.RowIndex2].Cells[index + 1].Value.ToString());
+                    rowRtCellEmpty1 = string.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[e.RowIndex1].Cells[index + 1].Value));
+                    rowRtCellEmpty2 = string.IsNullOrEmpty(Convert.ToString(dataGridView1.Rows[e.RowIndex2].Cells[index + 1].Value));
                 }
             }
             double cellVal1;
@@ -1570,8 +1569,8 @@ namespace BMDS20
                     }
                 }
                 //try to determine if the cell with gray background (no value) has next cell wih value for comparison of greater/lesser
-                rowCurCellEmpty1 = double.TryParse(e.CellValue1.ToString(), out cellVal1);
-                rowCurCellEmpty2 = double.TryParse(e.CellValue2.ToString(), out cellVal2);
+                rowCurCellEmpty1 = double.TryParse(Convert.ToString(e.CellValue1), out cellVal1);
+                rowCurCellEmpty2 = double.TryParse(Convert.ToString(e.CellValue2), out cellVal2);
 
                 objNext1 = dataGridView1.Rows[e.RowIndex1].Cells[this.nNextCol].Value;
                 objNext2 = dataGridView1.Rows[e.RowIndex2].Cells[this.nNextCol].Value;
@@ -1613,15 +1612,15 @@ namespace BMDS20
                 cellVal1 = cellVal2 = 0;
                 // A comma makes the value non-numeric, so "1,5" goes through string.Compare and
                 // not through the double comparison.
-                if(e.CellValue1.ToString().Contains(",") )
+                if(Convert.ToString(e.CellValue1).Contains(",") )
                 { rowCurCellEmpty1 = false; }
                 else
-                    rowCurCellEmpty1 = double.TryParse(e.CellValue1.ToString(), out cellVal1);
+                    rowCurCellEmpty1 = double.TryParse(Convert.ToString(e.CellValue1), out cellVal1);
 
-                if (e.CellValue2.ToString().Contains(","))
+                if (Convert.ToString(e.CellValue2).Contains(","))
                 { rowCurCellEmpty2 = false; }
                 else
-                    rowCurCellEmpty2 = double.TryParse(e.CellValue2.ToString(), out cellVal2);
+                    rowCurCellEmpty2 = double.TryParse(Convert.ToString(e.CellValue2), out cellVal2);
 
                 if (rowCurCellEmpty1 == true && rowCurCellEmpty2 == true)
                 {
@@ -1667,7 +1666,7 @@ namespace BMDS20
                 else if (rowCurCellEmpty1 == false && rowCurCellEmpty2 == false)
                 {
                     // Two non-numeric values compare as culture-sensitive strings.
-                    e.SortResult = string.Compare(e.CellValue1.ToString(), e.CellValue2.ToString());
+                    e.SortResult = string.Compare(Convert.ToString(e.CellValue1), Convert.ToString(e.CellValue2));
                 }
                 else if (rowCurCellEmpty1 == true)
                 {
@@ -1761,9 +1760,8 @@ namespace BMDS20
                         sVal = sVal.Substring(1);
                     }
                     string[] arrCol = sVal.Split('\t');
-                    // Convert.ToInt32 throws if the first field of the last line is not an
-                    // integer.
-                    iTabMoveAdjust = Convert.ToInt32(arrCol[0]) == maxRow ? 1 : 0;
+                    int nFirstField;
+                    iTabMoveAdjust = (int.TryParse(arrCol[0], out nFirstField) && nFirstField == maxRow) ? 1 : 0;
                 }
                 else if (mLastRowClicked != -1)       // clipboard is not the size of datagrid, but they right-clicked before pasting
                 {
@@ -1774,7 +1772,8 @@ namespace BMDS20
                         sVal = sVal.Substring(1);
                     }
                     string[] arrCol = sVal.Split('\t');
-                    iTabMoveAdjust = Convert.ToInt32(arrCol[0]) == Convert.ToInt32(dataGridView1.Rows[mLastRowClicked].HeaderCell.Value) ? 1 : 0;
+                    int nFirstField;
+                    iTabMoveAdjust = (int.TryParse(arrCol[0], out nFirstField) && nFirstField == Convert.ToInt32(dataGridView1.Rows[mLastRowClicked].HeaderCell.Value)) ? 1 : 0;
 
                     // The row-header click is consumed, so it affects only one paste.
                     mLastRowClicked = -1;
