@@ -143,6 +143,8 @@ namespace BMDS20
             // Blocks the calling thread until R exits.
             rProc.StartInfo = startInfo;
             rProc.Start();
+            if (startInfo.RedirectStandardOutput)
+                rProc.StandardOutput.ReadToEnd();
             rProc.WaitForExit();
 
             // Only the early checks set stdError, so a started run returns true whatever R's exit
