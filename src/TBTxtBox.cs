@@ -62,7 +62,7 @@ namespace BMDS20
 				// by Tag.
 				if (!string.IsNullOrEmpty(this.Text))
 				{
-					bConvertible = double.TryParse(this.Text, out test);
+					bConvertible = this.Tag.ToString() == "String" || double.TryParse(this.Text, out test);
 					if (!bConvertible)
 					{
 						e.Cancel = true;
