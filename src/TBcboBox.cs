@@ -111,7 +111,8 @@ namespace BMDS20
                     }
                     else
                     {
-                        ((TBcboBox)Frm.aProductCtrl["PRODUCT" + (nNum + 1).ToString()]).Enabled = bRetVal;
+                        if (Frm.aProductCtrl.ContainsKey("PRODUCT" + (nNum + 1).ToString()))
+                            ((TBcboBox)Frm.aProductCtrl["PRODUCT" + (nNum + 1).ToString()]).Enabled = bRetVal;
                         if (this.Name.Contains("TERM"))
                             Frm.validateTB (false,"Columns");
                     }
