@@ -142,8 +142,8 @@ namespace BMDS20
             // since means option file not used
             if (SessionItems == null || SessionItems.Count == 0 ) { return; }
 
-            // Either assignment set may be non-null here, but both colAss and varAss are
-            // dereferenced below, so both must be set.
+            // Either assignment set may be null here. colAss is made whenever there are column
+            // controls, and varAss is read only when it was made.
             if (colAss != null || varAss != null)
             {
                 CcolAssignment colAssModified = new CcolAssignment();
@@ -159,6 +159,7 @@ namespace BMDS20
                 StringBuilder sColChanged = new StringBuilder();
                 // check other variables to see if any are modified too
                 CcolAssignment otherVarModified = new CcolAssignment();
+                if (varAss != null)
                 foreach(String sKey in varAss.getKeys() )
                 {
                     if (aOtherCtrl.ContainsKey(sKey))
