@@ -1141,9 +1141,9 @@ namespace BMDS20
                 // names are rebuilt from the full paths, so the visible columns need not be saved.
                 StreamWriter sw = File.CreateText(TumorFileName);
                 sw.WriteLine("<!DOCTYPE BMDSTumorSession>");
-                // The path is written into the attribute as it is, with no XML escaping. A quote
-                // or ampersand in it would produce a file the loader rejects.
-                sw.WriteLine("<BMDSTumorSession OutFile=\"{0}\">", this.outFileTextBox.Text);
+                // The path is XML-escaped before it is written into the attribute, so quotes or
+                // ampersands in it still give a file the loader accepts.
+                sw.WriteLine("<BMDSTumorSession OutFile=\"{0}\">", System.Security.SecurityElement.Escape(this.outFileTextBox.Text));
                 for (nRow = 0; nRow < dataGridView1.RowCount; nRow++)
                 {
                     sw.WriteLine("\t<BMDSTumorModel Id=\"{0}\">", nRow);
@@ -1395,6 +1395,8 @@ namespace BMDS20
                 File.Delete(dFile);
             }
 
+            errLogSW = new ErrorLogStringWriter();
+
             StringBuilder sWork = new StringBuilder();
             sWork.Append("");
 
@@ -1477,8 +1479,8 @@ namespace BMDS20
                 }
             }
 
-            // The error log is shared across runs of this form. Any text in it, including text
-            // from earlier calls, marks this build as failed.
+            // The error log is renewed for each build. Any text in it marks this build as
+            // failed.
             if ((!string.IsNullOrEmpty(errLogSW.StrWriter.ToString())))
             {
                 DialogResult dr =
@@ -1680,8 +1682,11 @@ namespace BMDS20
                 }
                 if (dr == DialogResult.Yes)
                 {
-                    // The form closes even if this save fails or its file prompt is cancelled.
-                    saveTumor("");
+                    // The form stays open if this save fails or its file prompt is cancelled.
+                    if (!saveTumor(""))
+                    {
+                        e.Cancel = true;
+                    }
                 }
             }
         }
@@ -1946,7 +1951,7 @@ namespace BMDS20
                         // leading row-number field.
                         for (nCols = k0; nCols < v1.Length; nCols++)
                         {
-                            if (kk < maxCol)
+                            if (kk <= maxCol)
                             {
                                 if (kk == (int)tumColsNdx.datCol)
                                 {
@@ -2182,7 +2187,7 @@ namespace BMDS20
             cutToolStripMenuItem.Enabled = false;
             copyToolStripMenuItem.Enabled = false;
             pasteToolStripMenuItem.Enabled = false;
-            deleteToolStripMenuItem.Enabled = false;
+            deleteToolStripMenuItem1.Enabled = false;
             copyToolStripMenuItem.Enabled = dataGridView1.GetCellCount(DataGridViewElementStates.Selected) > 0;
             pasteToolStripMenuItem.Enabled = Clipboard.ContainsText(TextDataFormat.Text);
         }
