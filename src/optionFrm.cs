@@ -815,7 +815,7 @@ namespace BMDS20
 
                     // graph files - tempPath where ShortName cp-ed to or Rec Path in case of changing model types(Abnordal exit)
                     String sEMFPath = System.IO.Path.GetTempPath();
-                    if (Settings.Default.sTemporaryPath != "empty" || !String.IsNullOrEmpty(Settings.Default.sTemporaryPath))
+                    if (Settings.Default.sTemporaryPath != "empty" && !String.IsNullOrEmpty(Settings.Default.sTemporaryPath))
                     {
                         sEMFPath = Settings.Default.sTemporaryPath;
                     }
@@ -929,6 +929,10 @@ namespace BMDS20
                     errSWLog.ProcessCount = 1;
                     errSWLog.WriteString(String.Format("Error Message:\n{0}\n\nError Trace:\n{1}\n",
                                                         eLog.Message, eLog.StackTrace));
+                    if (String.IsNullOrEmpty(((CToxicoDiffusion)moModel).SError))
+                    {
+                        ((CToxicoDiffusion)moModel).SError = eLog.Message;
+                    }
                     result = -1;
                 }
             }
@@ -950,17 +954,20 @@ namespace BMDS20
                                 && System.IO.File.Exists(moModel.OutFile))
                             {
                                 // if both emf & out files are missing(which is from model 3 plot failure) then no longer display!
-                                CMiscellaneous.showGraphOutForm(moModel, mParentForm);
+                                Invoke((MethodInvoker)delegate { CMiscellaneous.showGraphOutForm(moModel, mParentForm); });
                             }
                         }
                         else if (System.IO.File.Exists(moModel.OutFile))
                         {
-                            TextIOForm TIOForm = new TextIOForm(moModel.OutFile);
-                            if (TIOForm.InitVariables(false))
+                            Invoke((MethodInvoker)delegate
                             {
-                                TIOForm.MdiParent = MdiParent;
-                                TIOForm.Show();
-                            }
+                                TextIOForm TIOForm = new TextIOForm(moModel.OutFile);
+                                if (TIOForm.InitVariables(false))
+                                {
+                                    TIOForm.MdiParent = MdiParent;
+                                    TIOForm.Show();
+                                }
+                            });
                         }
 
                     }
@@ -1018,8 +1025,7 @@ namespace BMDS20
             toolStripProgressBar.Style = ProgressBarStyle.Marquee;
             toolStripProgressBar.Enabled = true;
             toolStripProgressBar.Visible = true;
-            // The child count goes up here and down only in the Closing path where the user
-            // answers the save prompt with Yes or No.
+            // The child count goes up here and down when the form closes.
             mainForm.miMdiKidCount++;
             
             Boolean bResult = false;
@@ -1990,6 +1996,11 @@ namespace BMDS20
                                 {
                                     LastAct = eLastAct.saved;
                                 }
+                                else
+                                {
+                                    e.Cancel = true;
+                                    return;
+                                }
                             }
                             else
                             {
@@ -2002,6 +2013,11 @@ namespace BMDS20
                             {
                                 LastAct = eLastAct.saved;
                             }
+                            else
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
                         }
                     }
                     else
@@ -2010,7 +2026,6 @@ namespace BMDS20
                     }
                     e.Cancel = false;
                     bDataChanged = false;
-                    mainForm.miMdiKidCount--;
                     if (!bNewFile)
                     {
                         mMainTStripStatusLabel.ForeColor = Color.Black;
@@ -2047,6 +2062,8 @@ namespace BMDS20
                 // Column-change checks are skipped in run mode.
                 if ( runParms.doWhat != eToDo.run ) { chk4ColumnChanges(); }
             }
+
+            if (!e.Cancel) mainForm.miMdiKidCount--;
         }
 
         private void save2OptionVars()
@@ -2089,7 +2106,7 @@ namespace BMDS20
             }
             else
             {
-                bDataChanged = !saveAllDGV2Xml(runParms.OptionFile);
+                bDataChanged = !saveAllDGV2Xml(SettingFile);
             }
         }
 
@@ -3233,7 +3250,7 @@ namespace BMDS20
 
         /// <summary>
         /// Forces a .out extension, e.g. "run.txt" becomes "run.txt.out" while "a.OUT" is kept. The
-        /// d-file path replaces every ".out" in the path with ".(d)".
+        /// d-file path replaces the final extension of the out file with ".(d)".
         /// </summary>
         private void outFileTBox_Leave(object sender, EventArgs e)
         {
@@ -3246,7 +3263,7 @@ namespace BMDS20
 
             moModel.OutFile = sbOut.ToString();
             // Example: C:\x\run.out gives C:\x\run.(d).
-            moModel.DFilePath = sbOut.ToString().Replace(".out", ".(d)");
+            moModel.DFilePath = Path.ChangeExtension(sbOut.ToString(), ".(d)");
         }
     }
 }
