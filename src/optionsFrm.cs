@@ -217,7 +217,7 @@ namespace BMDS20
                     // When the model has no data map yet, the options are validated and saved to
                     // FileOpt first, and the model then uses that file. A failed save ends the run
                     // before any step runs.
-                    if (!saveAllDGV2Xml(moModel.FileOpt))
+                    if (!(bool)this.Invoke(new Func<string, bool>(saveAllDGV2Xml), moModel.FileOpt))
                         return errCode;
                     else
                         moModel.SettingFile = moModel.FileOpt;
@@ -231,7 +231,6 @@ namespace BMDS20
                     //-------------------------------------------------------------
                     //  .... run/execute .OO
                     //-------------------------------------------------------------
-                    ErrorLogStringWriter errSWLog = null;
                     if (CMiscellaneous.executeModel(moModel, ref errSWLog))
                     {
                         //-------------------------------------------------------------
@@ -1382,6 +1381,11 @@ namespace BMDS20
                             {
                                 if (saveAllDGV2Xml(saveAsFileDialog1.FileName))
                                     LastAct = eLastAct.saved;
+                                else
+                                {
+                                    e.Cancel = true;
+                                    return;
+                                }
                             }
                             else
                             {
@@ -1390,20 +1394,22 @@ namespace BMDS20
                         }
                         else if (saveAllDGV2Xml(SettingFile))
                             LastAct = eLastAct.saved;
+                        else
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                     }
                     else
                     {
                         LastAct = eLastAct.none;
                     }
 
-                    // From here the form closes even if the save dialog was dismissed or the save
-                    // failed; LastAct records which happened.
+                    // From here the form closes even if the save dialog was dismissed; LastAct
+                    // records which happened.
                     e.Cancel = false;
                     bDataChanged = false;
                 
-                    // Destruction of one Option form
-                    mainForm.miMdiKidCount--;
-
                     // On existing option, modification of the values thru column assignment
                     // will go undetected, especially on the change of BMR.
                     if (!bNewFile)
@@ -1447,6 +1453,9 @@ namespace BMDS20
                     chk4ColumnChanges();
                 }
             }
+
+            // Destruction of one Option form
+            if (!e.Cancel) mainForm.miMdiKidCount--;
         }   // end of optionForm_Closing()
 
         private void save2OptionVars()
