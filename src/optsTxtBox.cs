@@ -362,6 +362,7 @@ namespace BMDS20
                                                         else if (iTotalBetas < 1)
                                                         {
                                                             e.Cancel = true;
+                                                            iMin = 7;
                                                         }
                                                     }
                                                 }
