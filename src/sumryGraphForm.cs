@@ -186,7 +186,7 @@ namespace BMDS20
             }
             labelPicBoxCtrl thePic;
 
-            for (Int32 i = 0; i < ctlWheres.Count; i++)
+            for (Int32 i = ctlWheres.Count - 1; i >= 0; i--)
             {
                 if (ctlWheres[i] is labelPicBoxCtrl)
                 {
