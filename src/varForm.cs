@@ -428,7 +428,8 @@ namespace BMDS20
                 }
                 else if (answer == DialogResult.Cancel)
                 {
-                    // Keeps the form open.
+                    // Keeps the form open, with the unsaved edits still counted.
+                    bModified = true;
                     e.Cancel = true;
                 }
                 else
