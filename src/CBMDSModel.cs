@@ -929,7 +929,7 @@ namespace BMDS20
                     if (!sPath.EndsWith("\\"))
                         sPath += "\\";
                     if (string.IsNullOrEmpty(mGraphFile))
-                        mGraphFile = OutFile.Replace(".out", ".emf");
+                        mGraphFile = Path.ChangeExtension(OutFile, ".emf");
                     // The graph file always lives in the temp-type folder, keeping only its file
                     // name. An .emf path given by the setter is moved there too.
                     mGraphFile = sPath + Path.GetFileName(mGraphFile);

@@ -2943,11 +2943,10 @@ namespace BMDS20
                                 oModel.OutFile = dr["OutFile"].ToString();
                                 // The file names are derived from the output name. For example,
                                 // "C:\run\a.out" gives "C:\run\a.(d)", "C:\run\a.002" and
-                                // "C:\run\a.plt". Replace changes every ".out" in the path, not
-                                // only the extension.
-                                oModel.DFilePath = oModel.OutFile.Replace(".out", ".(d)");
-                                oModel.File002 = oModel.OutFile.Replace(".out", ".002");
-                                oModel.PltFile = oModel.OutFile.Replace(".out", ".plt");
+                                // "C:\run\a.plt". Only the extension changes.
+                                oModel.DFilePath = Path.ChangeExtension(oModel.OutFile, ".(d)");
+                                oModel.File002 = Path.ChangeExtension(oModel.OutFile, ".002");
+                                oModel.PltFile = Path.ChangeExtension(oModel.OutFile, ".plt");
 
                                 // The data path is validated with the output-file type, so a
                                 // failure in it is described with output-file wording.
@@ -3039,7 +3038,7 @@ namespace BMDS20
             
             // Every tumor model writes into one combined input file, so a stale one is deleted
             // first to keep old runs out of it.
-            string sOutFileDfile = sOutFile.Replace(".out", ".(d)");
+            string sOutFileDfile = Path.ChangeExtension(sOutFile, ".(d)");
             if (File.Exists(sOutFileDfile))
             {
                 File.Delete(sOutFileDfile);
@@ -3093,8 +3092,8 @@ namespace BMDS20
                                 oDModel.Tumors = nCnt;
                                 oDModel.DFilePath = sOutFileDfile;
                                 oDModel.OutFile = sOutFile;
-                                oDModel.File002 = sOutFile.Replace(".out", ".002");
-                                oDModel.PltFile = sOutFile.Replace(".out", ".plt");
+                                oDModel.File002 = Path.ChangeExtension(sOutFile, ".002");
+                                oDModel.PltFile = Path.ChangeExtension(sOutFile, ".plt");
                                 isSraight = true;
                             }
                             else

@@ -1222,7 +1222,7 @@ namespace BMDS20
             string ms_combo_home = CMiscellaneous.getBMDS_HOME() + "MS_Combo.exe";
             // Must match the name doDFile derived. If either the executable or the (d) file is
             // missing, the run stops without a message.
-            string df = outFileTextBox.Text.Replace(".out", ".(d)");
+            string df = Path.ChangeExtension(outFileTextBox.Text, ".(d)");
 
             if (!File.Exists(ms_combo_home) || !File.Exists(df))
             {
@@ -1383,10 +1383,10 @@ namespace BMDS20
             
             CDichotomous curModel;
 
-            // The model input file name comes from the output name by swapping ".out" for ".(d)".
+            // The model input file name is the output name with its extension changed to ".(d)".
             // For example, C:\x\New.out gives C:\x\New.(d). runButton_Click derives the same name,
             // so the two must stay in step.
-            String dFile = outFileTextBox.Text.Replace(".out", ".(d)");
+            String dFile = Path.ChangeExtension(outFileTextBox.Text, ".(d)");
 
             // Any earlier (d) file is removed first, because the models add their parts to the one
             // path and old content would otherwise remain.

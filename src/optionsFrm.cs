@@ -2722,9 +2722,8 @@ namespace BMDS20
                 outFileTBox.Text = sbData.ToString();
             }
             moModel.OutFile = sbData.ToString();
-            // Replace is case-sensitive and changes every ".out" occurrence. Example: "a.out"
-            // becomes "a.(d)", while "a.OUT" is left unchanged.
-            moModel.DFilePath = sbData.ToString().Replace(".out", ".(d)");
+            // Only the extension changes. Example: "a.out" and "a.OUT" both become "a.(d)".
+            moModel.DFilePath = Path.ChangeExtension(sbData.ToString(), ".(d)");
         }
     }
 }

@@ -358,10 +358,10 @@ namespace BMDS20 {
                                     if (!listOut[ndx_grp].ExpoGrouped) {
                                         // Groups are lettered by list position, 65 being 'A':
                                         // parser 0 is A, parser 1 is B, and so on. The .plt name
-                                        // comes from replacing ".out" in the out file path.
+                                        // comes from the out file path with its extension changed.
                                         sArray[ndx_grp, 0] = Char.ToString((Char)(65 + ndx_grp));
                                         sArray[ndx_grp, 1] = listOut[ndx_grp].sGraphFile;
-                                        sArray[ndx_grp, 2] = listOut[ndx_grp].sOutFile.Replace(".out", ".plt");
+                                        sArray[ndx_grp, 2] = Path.ChangeExtension(listOut[ndx_grp].sOutFile, ".plt");
                                         j++;
                                     } else {
                                         string[,] sPairs = new string[4, 3];
@@ -709,9 +709,9 @@ namespace BMDS20 {
                         aBMDSModel.OutFile = sPath;
                         // Companion files share the out file's name. For example, "a.out" gives
                         // "a.(d)", "a.002" and "a.plt".
-                        aBMDSModel.DFilePath = aBMDSModel.OutFile.Replace(".out", ".(d)");
-                        aBMDSModel.File002 = aBMDSModel.OutFile.Replace(".out", ".002");
-                        aBMDSModel.PltFile = aBMDSModel.OutFile.Replace(".out", ".plt");
+                        aBMDSModel.DFilePath = Path.ChangeExtension(aBMDSModel.OutFile, ".(d)");
+                        aBMDSModel.File002 = Path.ChangeExtension(aBMDSModel.OutFile, ".002");
+                        aBMDSModel.PltFile = Path.ChangeExtension(aBMDSModel.OutFile, ".plt");
                     } else {
                         sPath = ssnDGridView.Rows[nRow].Cells["datFullPathCol"].Value.ToString();
                         if (!File.Exists(sPath))
