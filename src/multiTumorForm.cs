@@ -1153,13 +1153,13 @@ namespace BMDS20
                         switch (nCol)
                         {
                             case (int)tumColsNdx.datFullCol:
-                                sw.WriteLine("\t\t<datFullCol>{0}</datFullCol>", tCell.Value);
+                                sw.WriteLine("\t\t<datFullCol>{0}</datFullCol>", System.Security.SecurityElement.Escape(Convert.ToString(tCell.Value)));
                                 break;
                             case (int)tumColsNdx.runCol:
                                 sw.WriteLine("\t\t<runCol>{0}</runCol>", tCell.Value);
                                 break;
                             case (int)tumColsNdx.optFullCol:
-                                sw.WriteLine("\t\t<optFullCol>{0}</optFullCol>", tCell.Value);
+                                sw.WriteLine("\t\t<optFullCol>{0}</optFullCol>", System.Security.SecurityElement.Escape(Convert.ToString(tCell.Value)));
                                 break;
                         }
                     }

@@ -1085,8 +1085,8 @@ namespace BMDS20 {
                 StreamWriter sw = File.CreateText(msSsnFilePath);
                 sw.WriteLine("<!DOCTYPE BMDSDataSession>");
                 sw.WriteLine("<BMDSDataSession>");
-                // The file is written by hand with String.Format. Cell values go in as they are,
-                // and the Id attribute is the current row index.
+                // The file is written by hand with String.Format. The paths are XML-escaped, and
+                // the Id attribute is the current row index.
                 for (r = 0; r < ssnDGridView.RowCount; r++) {
                     // Step 2: iterate though and add the rows
                     // each item from the Model Row collection
@@ -1102,7 +1102,7 @@ namespace BMDS20 {
                                 sw.WriteLine("\t\t<Name>{0}</Name>", aCell.Value.ToString());
                                 break;
                             case (int)SsnDataNdx.datFullPathCol:
-                                sw.WriteLine("\t\t<DataPath>{0}</DataPath>", aCell.Value.ToString());
+                                sw.WriteLine("\t\t<DataPath>{0}</DataPath>", System.Security.SecurityElement.Escape(aCell.Value.ToString()));
                                 break;
                             case 3:
                                 sb.Remove(0, sb.Length);
@@ -1112,10 +1112,10 @@ namespace BMDS20 {
                                 sw.WriteLine("\t\t<Runnable>{0}</Runnable>", sb.ToString().CompareTo(bool.FalseString) == 0 ? 0 : 1);
                                 break;
                             case (int)SsnDataNdx.setFullPathCol:
-                                sw.WriteLine("\t\t<Setting>{0}</Setting>", aCell.Value.ToString());
+                                sw.WriteLine("\t\t<Setting>{0}</Setting>", System.Security.SecurityElement.Escape(aCell.Value.ToString()));
                                 break;
                             case (int)SsnDataNdx.outFullPathCol:
-                                sw.WriteLine("\t\t<OutFile>{0}</OutFile>", aCell.Value.ToString());
+                                sw.WriteLine("\t\t<OutFile>{0}</OutFile>", System.Security.SecurityElement.Escape(aCell.Value.ToString()));
                                 break;
                             default:
                                 break;
