@@ -921,7 +921,7 @@ namespace BMDS20
             {
                 dFrm.ShowDialog();
                 // A data form that is still untitled is not written back to the row.
-                if ((!string.IsNullOrEmpty(dFrm.sDataFile)) && (!dFrm.sDataFile.ToLower().Contains("untitled.dax")))
+                if ((!string.IsNullOrEmpty(dFrm.sDataFile)) && (!dFrm.sDataFile.ToLower().Contains("untitleddata.dax")))
                 {
                     dataGridView1.Rows[dataGridView1.CurrentCell.RowIndex].Cells[tumColsNdx.datFullCol.ToString()].Value = (dFrm.sDataFile);
                     dataGridView1.CurrentCell.Value = Path.GetFileName(dFrm.sDataFile);
