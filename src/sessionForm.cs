@@ -1154,11 +1154,9 @@ namespace BMDS20 {
             if (mbSessionChanged) {
                 DialogResult mRslt = MessageBox.Show("Save changes to session?", "Session Changed", MessageBoxButtons.YesNoCancel,
                     MessageBoxIcon.Question);
-                if (mRslt == DialogResult.Cancel) {
+                if (mRslt == DialogResult.Cancel || (mRslt == DialogResult.Yes && !saveSession())) {
                     e.Cancel = true;
                 } else {
-                    if (mRslt ==DialogResult.Yes)
-                        saveSession();
                     mainForm.miMdiKidCount--;
                     cleanUpGNU();
                     mMainTStripStatusLabel.ForeColor = Color.Black;
