@@ -43,6 +43,22 @@ namespace BMDS20.Tests
         }
 
         [Fact]
+        public void SavedTextWithAnAmpersandReadsBack()
+        {
+            string sPath = Path.Combine(Folder("DataSave"), "notes.dax");
+            using (mainForm main = new mainForm())
+            {
+                DataForm frm = openGrid(main, "Dichotomous", "0 50 1", "10 50 4");
+                getGrid(frm).Rows[1].Cells[0].Value = "10 & up";
+                frm.sDataFile = sPath;
+                Assert.True((bool)typeof(DataForm).GetMethod("saveData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { "Save" }));
+            }
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(sPath);
+            Assert.Equal("10 & up", doc.DocumentElement.ChildNodes[1].FirstChild.InnerText);
+        }
+
+        [Fact]
         public void LogTransformLeavesAndReportsCellsItCannotTransform()
         {
             using (mainForm main = new mainForm())

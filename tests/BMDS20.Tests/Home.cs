@@ -21,10 +21,7 @@ namespace BMDS20.Tests
             { setup.ApplicationBase += "/"; }
         }
 
-        /// <summary>
-        /// A new, empty folder for a test's files, in the user's folder: CBMDSModel's finalizer
-        /// deletes a run's files whose path contains "tmp", as a clone under /tmp would.
-        /// </summary>
+        /// <summary>A new, empty folder for a test's files, in the user's folder.</summary>
         public static string Folder(string sName)
         {
             string sDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "BMDS20Tests", sName);

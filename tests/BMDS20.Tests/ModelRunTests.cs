@@ -16,12 +16,12 @@ namespace BMDS20.Tests
     public class ModelRunTests : Home
     {
         /// <summary>Writes a one-row session file for the model on the data and option files.</summary>
-        private static string WriteSsn(string sDir, string sGroup, string sModel, string sDax, string sOpt)
+        private static string WriteSsn(string sDir, string sGroup, string sModel, string sDax, string sOpt, string sOut = "run.out")
         {
             string sSsn = Path.Combine(sDir, "run.ssn");
             File.WriteAllText(sSsn, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<!DOCTYPE BMDSDataSession>\n<BMDSDataSession>" +
                 string.Format("<BMDSDataModel Id=\"1\"><Group>{0}</Group><Name>{1}</Name><Runnable>1</Runnable><OutFile>{2}</OutFile>" +
-                    "<DataPath>{3}</DataPath><Setting>{4}</Setting></BMDSDataModel>", sGroup, sModel, Path.Combine(sDir, "run.out"), sDax, sOpt) +
+                    "<DataPath>{3}</DataPath><Setting>{4}</Setting></BMDSDataModel>", sGroup, sModel, Path.Combine(sDir, sOut), sDax, sOpt) +
                 "</BMDSDataSession>\n");
             return sSsn;
         }
@@ -59,6 +59,24 @@ namespace BMDS20.Tests
             double dBmd = Value(sOut, "BMD"), dBmdl = Value(sOut, "BMDL");
             Assert.InRange(dBmd, dBelow, dAbove);
             Assert.InRange(dBmdl, 0, dBmd);
+        }
+
+        /// <summary>The (d) file takes the out file's name with its own extension, whatever the out extension's case.</summary>
+        [Fact]
+        public void ConsoleRunWithAnUpperCaseOutExtension()
+        {
+            string sDir = Folder("ModelRunUpperOut");
+            string sDax = WriteDax(Path.Combine(sDir, "data.dax"), "Dose N Inc", "0 50 1", "50 50 4", "100 50 11", "200 50 20");
+            string sOpt = WriteOpt(Path.Combine(sDir, "model.opt"), "DOSE=Dose", "NSUB=N", "INCD=Inc");
+            using (Timer t = new Timer { Interval = 200 })
+            {
+                // A dialog here means a lost file; it is closed, so that the run ends and the test fails.
+                t.Tick += (s, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList()) box.Close(); };
+                t.Start();
+                Assert.Equal(0, CMiscellaneous.doConsoleRun(WriteSsn(sDir, "Dichotomous", "Gamma", sDax, sOpt, "RUN.OUT")));
+            }
+            Assert.Contains("Model = Gamma", File.ReadAllText(Path.Combine(sDir, "RUN.OUT")));
+            Assert.Equal("Gamma", File.ReadAllLines(Path.Combine(sDir, "RUN.(d)"))[0]);
         }
 
         /// <summary>A data file without the option file's dose column stops the row with the program's own message.</summary>

@@ -156,6 +156,12 @@ namespace BMDS20.Tests
                 grid.Rows[1].Cells["datCol"].Selected = true;
                 Call(frm, "copyToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal(Path.Combine(Dir, "t1.dax") + "\r\n" + Path.Combine(Dir, "t2.dax") + "\n", Clipboard.GetText());
+
+                grid.ClearSelection();
+                grid.Rows[0].Cells["optCol"].Selected = true;
+                grid.Rows[1].Cells["optCol"].Selected = true;
+                Call(frm, "copyToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(Path.Combine(Dir, "deg2.opt") + "\r\n" + Path.Combine(Dir, "deg1.opt") + "\n", Clipboard.GetText());
             }
         }
     }

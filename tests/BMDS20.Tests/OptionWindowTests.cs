@@ -210,6 +210,24 @@ namespace BMDS20.Tests
         }
 
         [Fact]
+        public void SaveAfterSaveAsWritesTheNewFile()
+        {
+            string dax = Dax("s.dax", "Dose");
+            string opt = Opt("s.opt", "DOSE", "Dose", "NSUB", "N", "INCD", "Inc", "BMR", "0.3"), other = Path.Combine(dir, "s2.opt");
+            CRunParams rp = new CRunParams(eToDo.edit, "Multistage-Cancer", "Dichotomous", dax, opt, null);
+            using (optionFrm f = new optionFrm(main, ref rp))
+            {
+                Assert.True(f.InitVariables(true));
+                // Save As writes through the same path once its dialog names the file.
+                Assert.True((bool)Call(f, "saveAllDGV2Xml", other));
+                f.aOtherCtrl["BMR"].Text = "0.05";
+                Click(f, "saveButton_Click");
+            }
+            Assert.Equal("0.05", Code(other, "BMR"));
+            Assert.Equal("0.3", Code(opt, "BMR"));
+        }
+
+        [Fact]
         public void ResetToDefaultsInBothWindows()
         {
             string dax = Dax("d.dax", "Dose");
