@@ -1105,7 +1105,7 @@ namespace BMDS20
                     aOtherCtrl[strKey].Enabled = !bReadOnly;
                 }
 
-                // BUG #97 - This file is used when running the Run button.
+                // This file is used when running the Run button.
                 if (runParms.daxExist()) dataTBox.Text = runParms.DaxFile;
 
                 // Only run mode enables Run and the out-file controls, and the data Show button is
@@ -1631,7 +1631,6 @@ namespace BMDS20
                 {
                     ((CheckBox)aOtherCtrl[sControl]).Checked = sDefValue.Equals("1");
                 }
-                // Bug #134
                 else if (sControl == "DGRPS")
                 {
                     ((TextBox)aOtherCtrl[sControl]).Text = Convert.ToString(nDoseGroups);
