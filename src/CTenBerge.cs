@@ -608,7 +608,7 @@ namespace BMDS20
                         getVarValue("CCINDOSE"), getVarValue("SDEVCDOSE"),
                         getVarValue("PERRIDOSE"), hList.IndexOf(getVarValue("CORRVALDOSE")) + 1);
 
-                    if (ncols == 0) { sDFile.WriteLine(""); }
+                    if (nVarCount <= 1) { sDFile.WriteLine(""); }
                     else
                     {
                         // The dose block reads one weight fewer than the number of main effects.
@@ -632,7 +632,7 @@ namespace BMDS20
                                n = colIndDict[sb2.ToString()]; 
 
                                 sb1.Remove(0, sb1.Length);
-                                if (i == ncols - 1)
+                                if (i == nVarCount - 1)
                                 {
                                     n--;
                                     sb1.Append("VDOSE" + n.ToString());
@@ -659,7 +659,7 @@ namespace BMDS20
                     sDFile.WriteLine("response");
                     sDFile.Write("{0} {1} ", getVarValue("CCINRESP"), getVarValue("SDEVCRESP"));
 
-                    if (ncols == 0) { sDFile.WriteLine(""); }
+                    if (nVarCount == 0) { sDFile.WriteLine(""); }
                     else
                     {
                         for (i = 1; i <= nVarCount; i++)
@@ -682,7 +682,7 @@ namespace BMDS20
                                 sb1.Append("VRESP" + n);
                                 sb2.Remove(0, sb2.Length);
                                 sb2.Append(getVarValue(sb1.ToString()));
-                                if (i == ncols)
+                                if (i == nVarCount)
                                 {
                                     sDFile.WriteLine(sb2.ToString());
                                 }
@@ -778,8 +778,8 @@ namespace BMDS20
                             return false;
                         }
                         // The loop stops at the first empty VARi, so count holds only the leading
-                        // filled slots. The rule miss > 1 rejects an empty VAR1; if all five are
-                        // filled, miss stays 0 and the section fails.
+                        // filled slots. The rule miss > 1 rejects an empty VAR1; miss stays 0 when
+                        // all five are filled.
                         for (i = 1; i < 6; i++)
                         {
                             sb1.Remove(0, sb1.Length);
@@ -798,7 +798,7 @@ namespace BMDS20
                             }
                         }
 
-                        if (count >= 2 && miss > 1)
+                        if (count >= 2 && (miss > 1 || miss == 0))
                         {
                             count = 0;
                             miss = 0;
@@ -819,10 +819,9 @@ namespace BMDS20
                                     count++;
                                 }
                             }
-                            // This passes when at least two leading EFFECTs are set and one is "0"
-                            // later. If all five are non-zero, miss stays 0 and the check falls
-                            // through to the product terms.
-                            if (count >= 2 && miss > count)
+                            // This passes when at least two leading EFFECTs are set, whether one is
+                            // "0" later or all five are non-zero (miss stays 0).
+                            if (count >= 2 && (miss > count || miss == 0))
                             {
                                 flag = true;
                                 continue;
@@ -850,10 +849,9 @@ namespace BMDS20
                                         count++;
                                     }
                                 }
-                                // Passing needs at least one leading complete PRODUCT/TERM pair
-                                // followed by an incomplete slot. If all three are complete, miss
-                                // stays 0 and the section fails.
-                                if (count > 0 && miss > count)
+                                // Passing needs at least one leading complete PRODUCT/TERM pair,
+                                // followed by an incomplete slot or by none (all three complete).
+                                if (count > 0 && (miss > count || miss == 0))
                                 {
                                     flag = true;
                                     continue;
@@ -962,7 +960,7 @@ namespace BMDS20
                                         else { count++; }
                                     }
                                 }
-                                if (count > 0 && miss > count && string.IsNullOrEmpty(sRtn))
+                                if (count > 0 && (miss > count || miss == 0) && string.IsNullOrEmpty(sRtn))
                                 {
                                     rtnValue = true;
                                     break;
@@ -1005,8 +1003,7 @@ namespace BMDS20
                                     if (miss == 0)
                                     {
                                         // A pass needs at least one filled pair before the first
-                                        // empty WRESP. If all four are filled, miss is 0 and the
-                                        // section fails.
+                                        // empty WRESP, or all four filled (miss stays 0).
                                         miss = i;
                                     }
                                     break;
@@ -1021,7 +1018,7 @@ namespace BMDS20
                                     else { count++; }
                                 }
                             }
-                            if (count > 0 && miss > count && string.IsNullOrEmpty(sRtn))
+                            if (count > 0 && (miss > count || miss == 0) && string.IsNullOrEmpty(sRtn))
                             {
                                 rtnValue = true;
                                 break;
@@ -1191,7 +1188,7 @@ namespace BMDS20
                                 // 1.2345E-02", the stored text is "1.2345E-02".
                                 if (sbOut.ToString().Substring(2, 3) == " = ")
                                 {
-                                    dictCellPos[sbOut.ToString().Substring(0, 2)] = sbOut.ToString().Substring(5,12).Trim();
+                                    dictCellPos[sbOut.ToString().Substring(0, 2)] = sbOut.ToString().Substring(5, Math.Min(12, sbOut.Length - 5)).Trim();
                                 }
                             }
                         }

@@ -65,6 +65,60 @@ namespace BMDS20.Tests
             }
         }
 
+        private static void pick(TenBergeFrm frm, string sCode, string sValue)
+        {
+            ((ComboBox)frm.Controls.Find(sCode, true)[0]).SelectedItem = sValue;
+        }
+
+        private static void check(TenBergeFrm frm, string sCode, bool bChecked)
+        {
+            ((CheckBox)frm.Controls.Find(sCode, true)[0]).Checked = bChecked;
+        }
+
+        [Fact]
+        public void EveryFilledSlotPassesTheChecks()
+        {
+            ToolStripStatusLabel lbl = new ToolStripStatusLabel();
+            DataGridViewCanRecoverOldValue dgv = new DataGridViewCanRecoverOldValue(ref lbl);
+            foreach (string h in "A B C D E N Incidence".Split(' ')) dgv.Columns.Add(h, h);
+            dgv.Rows.Add("1 2 3 4 5 20 3".Split(' '));
+            using (mainForm main = new mainForm())
+            using (TenBergeFrm frm = new TenBergeFrm(main, "", dgv))
+            {
+                Assert.True(frm.InitVariables(false));
+                pick(frm, "NSUB", "N");
+                pick(frm, "INCD", "Incidence");
+                for (int i = 1; i < 6; i++) pick(frm, "VAR" + i, "ABCDE".Substring(i - 1, 1));
+                Assert.True(frm.validateTB(true, "Columns"), frm.noticeLabel.Text);
+                for (int i = 1; i < 6; i++) check(frm, "EFFECT" + i, true);
+                Assert.True(frm.validateTB(true, "Columns"), frm.noticeLabel.Text);
+
+                // One main effect and all three product terms.
+                for (int i = 2; i < 6; i++) check(frm, "EFFECT" + i, false);
+                for (int i = 1; i < 4; i++)
+                {
+                    pick(frm, "PRODUCT" + i, "A");
+                    pick(frm, "TERM" + i, "BCD".Substring(i - 1, 1));
+                }
+                Assert.True(frm.validateTB(true, "Columns"), frm.noticeLabel.Text);
+
+                // Five main effects: four dose weights beside the solved variable, four response weights.
+                for (int i = 2; i < 6; i++) check(frm, "EFFECT" + i, true);
+                check(frm, "DOSERUN", true);
+                pick(frm, "CORRVALDOSE", "A");
+                check(frm, "RESPRUN", true);
+                for (int i = 1; i < 5; i++)
+                {
+                    pick(frm, "WDOSE" + i, "BCDE".Substring(i - 1, 1));
+                    frm.Controls.Find("VDOSE" + i, true)[0].Text = "2";
+                    pick(frm, "WRESP" + i, "ABCD".Substring(i - 1, 1));
+                    frm.Controls.Find("VRESP" + i, true)[0].Text = "2";
+                }
+                Assert.True(frm.validateTB(true, "CalculatedDose"), frm.noticeLabel.Text);
+                Assert.True(frm.validateTB(true, "CalculatedResponse"), frm.noticeLabel.Text);
+            }
+        }
+
         [Fact]
         public void SavedFileOpensAgain()
         {
@@ -113,6 +167,35 @@ namespace BMDS20.Tests
                 Assert.Contains("B1 = ", shown.Controls[0].Text);
                 shown.Dispose();
                 return b;
+            }
+        }
+
+        [Fact]
+        public void RunWithAVariableOutOfTheMainEffectsEndsTheDoseAndResponseLines()
+        {
+            string sFile = Path.Combine(Home.Folder("TenBergeFrmCalc"), "calc.xml");
+            using (mainForm main = new mainForm())
+            using (TenBergeFrm frm = open(main, true))
+            {
+                choose(frm, "Probit");
+                pick(frm, "VAR3", "Batch");
+                check(frm, "DOSERUN", true);
+                pick(frm, "CORRVALDOSE", "Concentration");
+                pick(frm, "WDOSE1", "Time");
+                frm.Controls.Find("VDOSE1", true)[0].Text = "30";
+                check(frm, "RESPRUN", true);
+                pick(frm, "WRESP1", "Concentration");
+                frm.Controls.Find("VRESP1", true)[0].Text = "100";
+                pick(frm, "WRESP2", "Time");
+                frm.Controls.Find("VRESP2", true)[0].Text = "30";
+                Assert.True(frm.saveTB(sFile));
+                Assert.True(frm.runTB());
+                string[] dLines = File.ReadAllLines(frm.tenBerge.DFile);
+                Assert.Equal("0.95 1.96 10 1 30", dLines[Array.IndexOf(dLines, "dose") + 1]);
+                Assert.Equal("0.95 1.96 100 30", dLines[Array.IndexOf(dLines, "response") + 1]);
+                Assert.Contains("graph/response", dLines);
+                Assert.Contains("Calculated response", File.ReadAllText(frm.tenBerge.OutFile));
+                main.MdiChildren.Single(f => f is TextIOForm).Dispose();
             }
         }
 
