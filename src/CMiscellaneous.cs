@@ -1008,7 +1008,8 @@ namespace BMDS20
             else
                 bExited = processExe.WaitForExit(30000);
 
-            string strLineError = processExe.StandardError.ReadToEnd().Trim();
+            // Standard error is read only once the model has exited, so a timeout ends the wait.
+            string strLineError = bExited ? processExe.StandardError.ReadToEnd().Trim() : "";
             if (!string.IsNullOrEmpty(strLineError) || bExited==false)
             {
                 // Standard error containing "Observation #" or the cdfgam status text is not
@@ -1176,8 +1177,8 @@ namespace BMDS20
                             processPlt.Start();
                             exited = processPlt.WaitForExit(600000);
                             // Any standard error output from the plotter counts as a failure even
-                            // if the plotter exited in time.
-                            exitedMsg = processPlt.StandardError.ReadToEnd().Trim();
+                            // if the plotter exited in time. It is read only after the exit.
+                            exitedMsg = exited ? processPlt.StandardError.ReadToEnd().Trim() : "";
                             if (!String.IsNullOrEmpty(exitedMsg))
                             {
                                 exited = false;
@@ -3140,10 +3141,11 @@ namespace BMDS20
             process.StartInfo = processInfo;
             process.Start();
 
-            // MS_Combo may hang the shell
-            process.WaitForExit(5000);
+            // MS_Combo may hang the shell, so its standard error is read only if it exits within
+            // the wait.
+            bool bExited = process.WaitForExit(5000);
 
-            string sLine = process.StandardError.ReadToEnd().Trim();
+            string sLine = bExited ? process.StandardError.ReadToEnd().Trim() : "";
             if (!String.IsNullOrEmpty(sLine))
             {
                 errLog.LogMsg(String.Format("Failed to run {0} model. Program path={1}",

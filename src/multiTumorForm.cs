@@ -1240,11 +1240,11 @@ namespace BMDS20
             Process exeProcess = new Process();
             exeProcess.StartInfo = startInfo;
             exeProcess.Start();
-            // The wait for the process to exit is limited to 5 seconds. After that, ReadToEnd
-            // blocks until the process closes its error stream.
-            exeProcess.WaitForExit(5000);
+            // The wait for the process to exit is limited to 5 seconds. Its error stream is read
+            // only if it exited by then.
+            bool bExited = exeProcess.WaitForExit(5000);
 
-            string sMesg = exeProcess.StandardError.ReadToEnd();
+            string sMesg = bExited ? exeProcess.StandardError.ReadToEnd() : "";
 
             sMesg = sMesg.Trim();
             if (!string.IsNullOrEmpty(sMesg))
