@@ -1890,11 +1890,12 @@ namespace BMDS20 {
                 }
                 
             }
-            // scale the column length to the print font
+            // scale the column length to the print font, once, on the first page
             float maxLength = e.Graphics.MeasureString(sRowData, pFont, sRowData.Length * 10, new StringFormat()).Width;
             float spaceChars = maxLength / (sRowData.Length);
-            for (int i = 0; i < pObjLen.Length; i++)
-                pObjLen[i] = pObjLen[i] * spaceChars;
+            if (micheckPrint == 0)
+                for (int i = 0; i < pObjLen.Length; i++)
+                    pObjLen[i] = pObjLen[i] * spaceChars;
             // get page boundary
             fltLinesPerPg = e.MarginBounds.Height / pFont.GetHeight(e.Graphics);
             // Four lines go to the file name, the gap, the header and the rule. Rows start at line
@@ -1942,7 +1943,7 @@ namespace BMDS20 {
                         aCellValue = "";
                      
                     if (ssnDGridView.Rows[micheckPrint].Cells[nRow].ValueType.FullName == "System.Boolean")
-                        aCellValue = aCellValue == "1" ? "True" : "False";
+                        aCellValue = (aCellValue == "1" || aCellValue == bool.TrueString) ? "True" : "False";
 
                     e.Graphics.DrawString(aCellValue, pFont, Brushes.Black, lx, ly, new StringFormat());
                 }
