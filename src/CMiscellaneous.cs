@@ -1394,6 +1394,7 @@ namespace BMDS20
                     }
                 }
                 
+                bool bComplete = false;
                 try
                 {
                     writer = new StreamWriter(tempdir, false, Encoding.ASCII);
@@ -1428,6 +1429,7 @@ namespace BMDS20
                         writer.WriteLine(sLine);
                     }
                     writer.Flush(); 
+                    bComplete = true;
                 }
                 catch (System.Exception e2)
                 {
@@ -1450,11 +1452,12 @@ namespace BMDS20
                     {
                         reader.Close();
                     }
-                    // This runs on both the success and the exception path. Whatever was written
-                    // to the temp copy replaces the original .plt, and the temp file is removed.
+                    // This runs on both the success and the exception path. Only a temp copy
+                    // read to the end replaces the original .plt; the temp file is removed.
                     if (System.IO.File.Exists(tempdir))
                     {
-                        System.IO.File.Copy(tempdir, oBMDSModel.PltFile, true);
+                        if (bComplete)
+                            System.IO.File.Copy(tempdir, oBMDSModel.PltFile, true);
                         System.IO.File.Delete(tempdir);
                     }
                 }
@@ -1593,9 +1596,9 @@ namespace BMDS20
                         if (!string.IsNullOrEmpty(sEmfGraphFile) && sEmfGraphFile.Contains("set output "))
                         {
                             sEmfGraphFile = sEmfGraphFile.Replace("set output ", "");
-                            // This drops the final character of the line, which is the closing
-                            // quote written by createEmfPlotfile.
-                            sEmfGraphFile = sEmfGraphFile.Substring(0, (sEmfGraphFile.Length - 1));
+                            // This drops the first and the final character of the line, the quotes
+                            // written by createEmfPlotfile.
+                            sEmfGraphFile = sEmfGraphFile.Substring(1, (sEmfGraphFile.Length - 2));
                         }
                         else
                         {
