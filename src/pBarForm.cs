@@ -46,12 +46,11 @@ namespace BMDS20
                 panel1.BorderStyle = BorderStyle.FixedSingle;
             }
             progressBar1.Visible = true;
-            // Value is set before Minimum and Maximum, so nvalue must lie within the range already
-            // in force (0 to 100 on a fresh bar), or ProgressBar throws.
+            // Value is set after Minimum and Maximum, so nvalue is checked against the new range.
             progressBar1.Step = nstep;
-            progressBar1.Value = nvalue;
             progressBar1.Minimum = nmini;
             progressBar1.Maximum = nmaxi;
+            progressBar1.Value = nvalue;
             Visible = true;
             Show();
         }
