@@ -48,6 +48,7 @@ namespace BMDS20
                 if (animatedImage == null)
                 {
                     this.Close();
+                    return;
                 }
                 ImageAnimator.Animate(animatedImage,
                         new EventHandler(this.OnFrameChanged));
@@ -78,6 +79,8 @@ namespace BMDS20
             if (bClosing)
                 return;
             AnimateImage();
+            if (animatedImage == null)
+                return;
             ImageAnimator.UpdateFrames();
             e.Graphics.DrawImage(animatedImage, new Point(0, 0));
             // One count per paint, so repaints from other causes shorten the animation.
