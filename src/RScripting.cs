@@ -112,8 +112,8 @@ namespace BMDS20
         {
             bool bRetVal = true;
 
-            // Checks run in order. The first failure sets stdError and returns false without
-            // starting R.
+            // Checks run in order. The first failure, or an error the toxicodiffusion model logs,
+            // sets stdError and returns false without starting R.
             if (startInfo.Arguments.Equals(""))
             {
                 stdError = "R Script argument is empty";                
@@ -137,6 +137,9 @@ namespace BMDS20
                     ErrorLogStringWriter eMsg = new ErrorLogStringWriter();
                     ((CToxicoDiffusion)bmdsModel).DoDFile();
                     ((CToxicoDiffusion)bmdsModel).executeModel(ref eMsg);
+                    stdError = eMsg.StrWriter.ToString();
+                    if (!string.IsNullOrEmpty(stdError))
+                        return false;
                 }
             }
 

@@ -740,7 +740,10 @@ namespace BMDS20 {
                     if (aBMDSModel.ModelName.Contains("ToxicoDiffusion") && !bShowDFile) {
                         try {
                             RScripting rScript = new RScripting(aBMDSModel);
-                            rScript.executeScript();
+                            if (!rScript.executeScript()) {
+                                errLogSW.WriteString(rScript.StdError);
+                                return false;
+                            }
                         } catch (System.Runtime.InteropServices.COMException comex) {
                             errLogSW.ProcessCount = 1;
                             errLogSW.WriteString(
