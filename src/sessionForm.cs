@@ -1639,7 +1639,8 @@ namespace BMDS20 {
                     sbNumber.Append(maDichotomous[0]);
                     break;
                 case "Dichotomous_Alternative":
-                    n = maDichotomousBeta.Length;
+                    // "-Slope" entries are skipped below, so they get no row.
+                    n = maDichotomousBeta.Count(o => !o.ToString().Contains("-Slope"));
                     sbNumber.Append(maDichotomousBeta[0]);
                     break;
                 default:
